@@ -1,0 +1,7 @@
+public interface ICommand
+{
+    /// <summary>
+    /// One command handles one message.
+    /// </summary>
+    void Execute(IMessage message);
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace LuaFramework
+{
+    /// <summary>
+    /// Implementers are called on each timer update.
+    /// </summary>
+    public interface ITimerBehaviour { void TimerUpdate(); }
+}
