@@ -1,6 +1,4 @@
-using Com.Game.Module;
 using UnityEngine;
-using Com.Game.Utils;
 
 using LuaFramework;
 

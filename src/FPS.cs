@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
 using LuaFramework;
-using Debugger;
 using UnityEngine;
 
 /// <summary>

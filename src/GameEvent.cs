@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game.Pattern;
 
 /// <summary>
 /// Event names; two events with the same string would be treated as one.

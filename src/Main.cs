@@ -1,11 +1,7 @@
 using UnityEngine;
 using Com.Net;
-using Com.Net.Msg;
-using Com.Sound;
 using Com.Utils;
-using Com.Log;
 using Com.Data;
-using Com.Time;
 using Com.Utils.Timer;
 
 /// <summary>

@@ -5,20 +5,6 @@ using LuaInterface;
 using LuaFramework;
 
 /// <summary>
-/// All ids are bytes, but arrays are sized 100 buildings by 8 soldiers. Larger values throw
-/// IndexOutOfRangeException.
-/// </summary>
-public struct SoldierGOData
-{
-    public GameObject go;
-    public byte SrcBBId;
-    public byte DstBBId;
-    public byte IndexInSquad;
-    public ushort FrameNum;
-    public LuaFunction cbFn;
-}
-
-/// <summary>
 /// Records each soldier's path once per (source, destination, slot) and replays it to later
 /// soldiers on the same route, one recorded point per fixed update.
 /// </summary>

@@ -4,15 +4,6 @@ using System.Collections.Generic;
 
 namespace Com.Net
 {
-    public enum NetStatus
-    {
-        None = 0,
-        Linking,
-        LinkOk,
-        LinkFail,
-        LinkTimeout
-    }
-
     public class NetEvent
     {
         public static string NetLinkOk = "NetEvent.NetLinkOk";

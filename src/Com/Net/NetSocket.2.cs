@@ -43,5 +43,10 @@ namespace Com.Net
         MainSocket,
         FightSocket,
         WatchSocket,
+        NetmapSocket,
+        // The game's one socket: LoginControl acts on it as the control socket and the heartbeat
+        // check as the room socket.
+        ControlSocket = MainSocket,
+        Room = MainSocket,
     }
 }

@@ -5,11 +5,10 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Net.NetworkInformation;
+using Ping = System.Net.NetworkInformation.Ping;
 
 namespace Com.Net
 {
-    public delegate void NetDataCallback(NetData data);
-
     /// <summary>
     /// Owns one TCP connection: Update must be called every frame to count down retries, send
     /// heartbeats and run received commands on the calling thread, while receiving and connect

@@ -1,0 +1,6 @@
+/// <summary>
+/// 版本号
+/// </summary>
+public class GameVersion
+{
+}

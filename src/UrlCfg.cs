@@ -1,0 +1,6 @@
+/// <summary>
+/// 地址配置
+/// </summary>
+public class UrlCfg
+{
+}

@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one global scene, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Test helper: a fresh scene, preferences in a temporary folder, and frames driven by hand.
+    /// </summary>
+    public static class TestEnv
+    {
+        public static readonly string PersistentPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+
+        public static void Reset()
+        {
+            Application.SetSetting("persistent_data_path", PersistentPath);
+            Engine.Reset();
+        }
+
+        /// <summary>Runs frames of the given length until the condition holds; false after maxFrames.</summary>
+        public static bool RunUntil(Func<bool> condition, int maxFrames = 300, float frameSeconds = 0.02f)
+        {
+            for (int i = 0; i < maxFrames; i++)
+            {
+                if (condition()) return true;
+                Engine.Step(frameSeconds);
+                System.Threading.Thread.Sleep((int)(frameSeconds * 1000));
+            }
+            return condition();
+        }
+
+        public static void Frames(int count, float frameSeconds = 0.02f)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                Engine.Step(frameSeconds);
+            }
+        }
+    }
+}
