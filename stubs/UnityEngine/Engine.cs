@@ -112,6 +112,12 @@ namespace UnityEngine
             return new List<GameObject>(roots);
         }
 
+        /// <summary>Host: the scene's root objects.</summary>
+        public static List<GameObject> SceneRoots()
+        {
+            return new List<GameObject>(roots);
+        }
+
         internal static List<GameObject> AllSceneObjects()
         {
             List<GameObject> all = new List<GameObject>();

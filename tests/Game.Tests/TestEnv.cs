@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +16,26 @@ namespace Game.Tests
     public static class TestEnv
     {
         public static readonly string PersistentPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+
+        private static GameServer.Server server;
+
+        /// <summary>
+        /// The game server stand-in for this test run, started once; the web goes through it as
+        /// the proxy, as a run sets http_proxy.
+        /// </summary>
+        public static GameServer.Server Server
+        {
+            get
+            {
+                if (server == null)
+                {
+                    server = new GameServer.Server(0, 0);
+                    server.Start();
+                    HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + server.HttpPort);
+                }
+                return server;
+            }
+        }
 
         public static void Reset()
         {
