@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// 启动与更新检测
 /// Holds the run settings and checks for updates: the CDN config is downloaded and handed to
-/// GameConfig, then OnCheckUpdateOver is raised. A failed download is reported and the game goes
-/// no further.
+/// GameConfig, then OnCheckUpdateOver is raised and the login screen opens. A failed download is
+/// reported and the game goes no further.
 /// </summary>
 public class AppStart : MonoBehaviour
 {
@@ -40,5 +40,9 @@ public class AppStart : MonoBehaviour
         {
             OnCheckUpdateOver();
         }
+        // 打开登录界面: the handlers above added CoroutineUtil and started Lua; ServerListView closes DefaultView.
+        Singleton<DefaultView>.Instance.OpenView();
+        Singleton<ServerListView>.Instance.OpenView();
+        EventDispatcher.TriggerEvent(GameEvent.UI_Open_LoginView);
     }
 }

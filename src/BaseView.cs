@@ -222,6 +222,7 @@ public class BaseView<T> : Singleton<T> where T : new()
             return;
 
         gameObject = GameObject.Instantiate(prefab);
+        FillNameData(transform);
         
         // Init runs before the object is parented and before the open hooks, so subclasses can
         // bind children there.

@@ -90,9 +90,9 @@ public class GameConfig{
 
 
 	/* 构建设置 */
-	public static string VERSION_DEV = "dev";
-	public static string VERSION_STABLE = "stable";
-	public static string VERSION_BETA = "beta";
+	public const string VERSION_DEV = "dev";
+	public const string VERSION_STABLE = "stable";
+	public const string VERSION_BETA = "beta";
 	public static bool showIcon = true;
 	public static bool patchTestMode = false;
 	

@@ -83,6 +83,8 @@ public class Main : MonoBehaviour
         {
             OutLog.ViewDebug("InitSDK:" + AppStart.RunMode);
         }
+        // The platform answers the calls below by messaging this object ("Main") by name.
+        gameObject.AddComponent<Com.SDK.SDKCallback>();
 		// Values other than 0, 1 and 2 match no case, but SDKAutoUpdate below still runs for every
 		// mode.
 		switch (AppStart.RunMode) {
@@ -115,6 +117,7 @@ public class Main : MonoBehaviour
         // this frame.
         NetManager.Instance.HandleSocket();
         TimerHeap.Tick();
+        SoundManager.Update();
 
         if (Input.GetKeyDown(KeyCode.Escape))
         {

@@ -304,8 +304,8 @@ public class MoveComponentWrap
             else
             {
                 LuaFunction func = ToLua.ToLuaFunction(L, 2);
-                // A Lua function is wrapped in a MoveCallback delegate, so C# invokes it with the
-                // component as its argument.
+                // A Lua function is wrapped in a MoveCallback delegate, which calls it with no
+                // arguments.
                 arg0 = DelegateFactory.CreateDelegate(typeof(MoveComponent.MoveCallback), func) as MoveComponent.MoveCallback;
             }
 

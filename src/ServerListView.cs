@@ -63,9 +63,17 @@ public class ServerListView : BaseView<ServerListView>
     {
         if (inputText.text.Length > 0)
         {
-            Singleton<LoginModel>.Instance.serverIp = System.Text.RegularExpressions.Regex.Match(inputText.text, @"^[a-zA-Z\.0-9]+(?=:)").Value;
-            Singleton<LoginModel>.Instance.serverPort = System.Int32.Parse(System.Text.RegularExpressions.Regex.Match(inputText.text, @"(?<=:)[0-9]+$").Value);
-            World.socket.StartConnect(Singleton<LoginModel>.Instance.serverIp, Singleton<LoginModel>.Instance.serverPort);
+            // As in StartContentOnly, a port that is not a number is logged rather than thrown.
+            try
+            {
+                Singleton<LoginModel>.Instance.serverIp = System.Text.RegularExpressions.Regex.Match(inputText.text, @"^[a-zA-Z\.0-9]+(?=:)").Value;
+                Singleton<LoginModel>.Instance.serverPort = System.Int32.Parse(System.Text.RegularExpressions.Regex.Match(inputText.text, @"(?<=:)[0-9]+$").Value);
+                World.socket.StartConnect(Singleton<LoginModel>.Instance.serverIp, Singleton<LoginModel>.Instance.serverPort);
+            }
+            catch (System.Exception e)
+            {
+                OutLog.Error(this, "请检查服务器配置");
+            }
         }
     }
     public void StartContentOnly()

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Security;
+using System.Xml;
 
 /// <summary>
 /// XML配置解析
@@ -8,9 +9,32 @@ using System.Security;
 /// </summary>
 public class XMLParser
 {
+    /// <summary>
+    /// Read with XmlDocument (the runtime's SecurityElement.FromString parses nothing), as elements
+    /// with their text.
+    /// </summary>
     public static SecurityElement LoadXML(string xml)
     {
-        return SecurityElement.FromString(xml.TrimStart('\uFEFF'));
+        XmlDocument doc = new XmlDocument();
+        doc.LoadXml(xml.TrimStart('\uFEFF'));
+        return ToElement(doc.DocumentElement);
+    }
+
+    private static SecurityElement ToElement(XmlElement node)
+    {
+        SecurityElement element = new SecurityElement(node.Name);
+        foreach (XmlNode child in node.ChildNodes)
+        {
+            if (child is XmlElement)
+            {
+                element.AddChild(ToElement((XmlElement)child));
+            }
+            else if (child is XmlText || child is XmlCDataSection)
+            {
+                element.Text = SecurityElement.Escape(child.Value);
+            }
+        }
+        return element;
     }
 
     /// <summary>

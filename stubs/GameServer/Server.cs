@@ -107,6 +107,15 @@ namespace GameServer
             }
         }
 
+        /// <summary>Sends bytes as given (for example part of a frame) to every open game connection.</summary>
+        public void BroadcastRaw(byte[] data)
+        {
+            foreach (var conn in connections.Values)
+            {
+                Send(conn, data);
+            }
+        }
+
         /// <summary>Length of cmd plus body (unsigned, 2 bytes), cmd (2 bytes), body; machine byte order.</summary>
         public static byte[] Encode(short cmd, byte[] body)
         {

@@ -28,7 +28,8 @@ namespace Player
                         {
                             Input.SetTouch((i - 1) / 3, (TouchPhase)Enum.Parse(typeof(TouchPhase), p[i], true), new Vector2(F(p[i + 1]), F(p[i + 2])));
                         }
-                        break;
+                        // A touch line is one frame's touches: the next line waits until that frame has run.
+                        return 1.0 / 60;
                     case "mouse":
                         Input.SetMouse(new Vector3(F(p[1]), F(p[2]), 0), p.Length > 3 ? p[3] == "down" : (bool?)null);
                         break;

@@ -11,7 +11,7 @@ namespace Player
     {
         /// <summary>
         /// player [scene] [setting=value ...]: settings go to the engine (platform, data_path, ...)
-        /// and to the run settings (run_mode, server_type, use_assetbundle, formal_server).
+        /// and to the run settings (run_mode, server_type, use_assetbundle, formal_server, open_fps).
         /// </summary>
         public static int Main(string[] args)
         {
@@ -26,6 +26,7 @@ namespace Player
             AppStart.ServerType = int.Parse(Application.GetSetting("server_type", AppStart.ServerType.ToString()));
             AppStart.UseAssetbundle = bool.Parse(Application.GetSetting("use_assetbundle", AppStart.UseAssetbundle.ToString()));
             AppStart.IsFormalServer = bool.Parse(Application.GetSetting("formal_server", AppStart.IsFormalServer.ToString()));
+            World.isOpenFps = bool.Parse(Application.GetSetting("open_fps", World.isOpenFps.ToString()));
 
             Scenes.RegisterAll();
             if (!Engine.HasScene(scene))
@@ -55,7 +56,8 @@ namespace Player
                 while (clock.Elapsed.TotalSeconds >= waitUntil && lines.TryTake(out line))
                 {
                     Console.WriteLine("> " + line);
-                    waitUntil = clock.Elapsed.TotalSeconds + commands.Run(line);
+                    // The wait counts from when the command has run, so a slow first command cannot swallow it.
+                    waitUntil = commands.Run(line) + clock.Elapsed.TotalSeconds;
                 }
                 double now = clock.Elapsed.TotalSeconds;
                 Engine.Step((float)(now - last));

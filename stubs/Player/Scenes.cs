@@ -34,7 +34,8 @@ namespace Player
             new GameObject("HUDCanvas").AddComponent<Canvas>();
             new GameObject("HUDCamera").AddComponent<Camera>();
             new GameObject("GameManager");
-            MainCamera();
+            // The map camera pans and zooms as in the game's scenes.
+            MainCamera().AddComponent<InputComponent>();
             new GameObject("Main").AddComponent<global::Main>();
         }
 

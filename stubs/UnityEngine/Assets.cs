@@ -122,7 +122,7 @@ namespace UnityEngine
                 foreach (string file in Directory.GetFiles(path, "*", SearchOption.AllDirectories))
                 {
                     if (file.EndsWith(".meta")) continue;
-                    bundle.files[Path.GetRelativePath(path, file).Replace('\\', '/').ToLowerInvariant()] = File.ReadAllBytes(file);
+                    bundle.files[Path.GetRelativePath(path, file).Replace('\\', '/')] = File.ReadAllBytes(file);
                 }
             }
             else if (File.Exists(path))
@@ -163,7 +163,7 @@ namespace UnityEngine
                     using (MemoryStream ms = new MemoryStream())
                     {
                         entry.Open().CopyTo(ms);
-                        files[entry.FullName.ToLowerInvariant()] = ms.ToArray();
+                        files[entry.FullName] = ms.ToArray();
                     }
                 }
             }
@@ -171,7 +171,7 @@ namespace UnityEngine
 
         public string[] GetAllAssetNames()
         {
-            return new List<string>(files.Keys).ToArray();
+            return new List<string>(files.Keys).ConvertAll(k => k.ToLowerInvariant()).ToArray();
         }
 
         public Object LoadAsset(string name)
@@ -184,13 +184,13 @@ namespace UnityEngine
             return LoadAsset(name, typeof(T)) as T;
         }
 
-        /// <summary>Matches an asset by its path or by its file name without extension, ignoring case.</summary>
+        /// <summary>Matches an asset by its path or by its file name without extension, ignoring case; the asset keeps its file's name.</summary>
         public Object LoadAsset(string name, Type type)
         {
             string wanted = name.ToLowerInvariant();
             foreach (KeyValuePair<string, byte[]> file in files)
             {
-                if (file.Key != wanted && Path.GetFileNameWithoutExtension(file.Key) != wanted) continue;
+                if (file.Key.ToLowerInvariant() != wanted && Path.GetFileNameWithoutExtension(file.Key).ToLowerInvariant() != wanted) continue;
                 string key = file.Key + ":" + (type == null ? string.Empty : type.FullName);
                 Object asset;
                 if (!loaded.TryGetValue(key, out asset) || asset == null)

@@ -325,7 +325,7 @@ namespace Com.Net
                 catch (Exception ex)
                 {
                     // A throw here (for example a failed DNS lookup) starts no callback, so the
-                    // next attempt comes only from Update through CheckReconnect and RetryConnect.
+                    // next attempt comes only from Update through RetryConnect.
                     isConneting = false;
                     OutLog.Important("game start: connect server fail,try num=" + tryConnectNum + ",error=" + ex, false);
                 }
@@ -364,6 +364,7 @@ namespace Com.Net
             {
                 if (this.tryEachTime <= 0)
                 {
+                    this.tryEachTime = tryConnectEachTime;
                     // When the measured average delay is above the configured limit, the backup
                     // address is used for this attempt.
                     if (avgDelay > GmCfg.bgpDelay)
@@ -376,7 +377,6 @@ namespace Com.Net
                         isUseBgp = false;
                         this.Connect(ip, port);
                     }
-                    this.tryEachTime = tryConnectEachTime;
                 }
             }
             else
@@ -473,6 +473,12 @@ namespace Com.Net
                 // CheckReconnect acts only while status is LinkOk, so a link that is already
                 // failed or still opening is left to the retry timer.
                 this.CheckReconnect();
+                // While an attempt is under way and none is pending, RetryConnect starts the next
+                // one each tryEachTime and raises NetLinkFail when the budget is used up.
+                if (this.tryConnectNum > 0 && !this.isConneting)
+                {
+                    this.RetryConnect();
+                }
             }
         }
 
@@ -484,6 +490,8 @@ namespace Com.Net
             }
             World.totalReceFlow += netData.Length;
             World.secondReceFlow += netData.Length;
+            World.msgReceCountDic[netData.cmd] = World.msgReceCountDic.GetValueOrDefault(netData.cmd) + 1;
+            World.msgReceFlowDic[netData.cmd] = World.msgReceFlowDic.GetValueOrDefault(netData.cmd) + netData.Length;
         }
 
         private void BeginReceive()
@@ -498,7 +506,7 @@ namespace Com.Net
         /// </summary>
         private void OnReceive(IAsyncResult ar)
         {
-            var cnt = tcpClient.Client.EndReceive(ar, out socketError);
+            var cnt = ((Socket)ar.AsyncState).EndReceive(ar, out socketError);
             if (socketError != SocketError.Success)
             {
                 OutLog.Error(null, "NetSocket OnReceive ERROR:" + socketError);
@@ -762,6 +770,7 @@ namespace Com.Net
 
                     OutLog.Important("game start:connect to server " + socket.iPEndPoint + "," + this.status + ",try num=" + socket.tryConnectNum, false);
                     EventDispatcher.TriggerEvent(NetEvent.NetLinkOk, this.isReconnect, socket.type);
+                    EventDispatcher.TriggerEvent(NetEvent.NetLinkOk1, socket);
                     isReconnect = false;
                     socket.tryConnectNum = 0;
                     // Zero stops the retry countdown and makes IsReconnecting false.
@@ -833,6 +842,8 @@ namespace Com.Net
             World.totalSendFlow += data.Length;
             World.secondSendFlow += data.Length;
             World.secondSendCount++;
+            World.msgSendCountDic[cmdId] = World.msgSendCountDic.GetValueOrDefault(cmdId) + 1;
+            World.msgSendFlowDic[cmdId] = World.msgSendFlowDic.GetValueOrDefault(cmdId) + data.Length;
             if (IsPrintCmd)
             {
                 OutLog.Info(null, " send cmd:" + cmdId);

@@ -1,0 +1,29 @@
+// Replaces the Lua binding (LuaInterface) on KeraLua: the lua_Debug record of Lua 5.4 handed to a hook.
+using System;
+using System.Runtime.InteropServices;
+
+namespace LuaInterface
+{
+    [StructLayout(LayoutKind.Sequential)]
+    public struct Lua_Debug
+    {
+        public int eventcode;
+        public IntPtr _name;
+        public IntPtr _namewhat;
+        public IntPtr _what;
+        public IntPtr _source;
+        public UIntPtr srclen;
+        public int currentline;
+        public int linedefined;
+        public int lastlinedefined;
+        public byte nups;
+        public byte nparams;
+        public byte isvararg;
+        public byte istailcall;
+        public ushort ftransfer;
+        public ushort ntransfer;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 60)]
+        public byte[] _short_src;
+        public IntPtr i_ci;
+    }
+}
