@@ -40,6 +40,8 @@ public class LoginControl : BaseControl<LoginControl>
         switch (type)
         {
             case SocketType.ControlSocket:
+                // The session is live again, so a later drop starts the retry loop in NetTryReconnect.
+                World.isLogout = false;
                 if (!isReconnect)
                 {
                     TimerHeap.AddTimer(30, 0,  () =>

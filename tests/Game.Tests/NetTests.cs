@@ -19,13 +19,14 @@ namespace Game.Tests
     public class NetTests : IDisposable
     {
         // EventDispatcher has no typed remove, so these listeners stay for the run; tests clear the log.
+        // (The socket type is compared, not named: MainSocket, ControlSocket and Room are one value.)
         private static readonly List<string> events = new List<string>();
 
         static NetTests()
         {
-            EventDispatcher.AddEventListener<bool, SocketType>(NetEvent.NetLinkOk, (r, t) => Record("ok " + r + " " + t));
-            EventDispatcher.AddEventListener<bool, SocketType>(NetEvent.NetLinkFail, (r, t) => Record("fail " + r + " " + t));
-            EventDispatcher.AddEventListener<SocketType>(NetEvent.NetTryReconnect, t => { Record("reconnect " + t); Console.WriteLine("DBG " + Thread.CurrentThread.ManagedThreadId + Environment.StackTrace); });
+            EventDispatcher.AddEventListener<bool, SocketType>(NetEvent.NetLinkOk, (r, t) => Record("ok " + r + " " + (t == SocketType.MainSocket)));
+            EventDispatcher.AddEventListener<bool, SocketType>(NetEvent.NetLinkFail, (r, t) => Record("fail " + r + " " + (t == SocketType.MainSocket)));
+            EventDispatcher.AddEventListener<SocketType>(NetEvent.NetTryReconnect, t => Record("reconnect " + (t == SocketType.MainSocket)));
             EventDispatcher.AddEventListener<NetSocket>(NetEvent.NetLinkOk1, s => Record("ok1 " + (s == World.socket)));
         }
 
@@ -76,7 +77,7 @@ namespace Game.Tests
         {
             Connect(TestEnv.Server.TcpPort);
             Assert.True(Run(() => Count("ok1 True") == 1));
-            Assert.Equal(1, Count("ok False MainSocket"));
+            Assert.Equal(1, Count("ok False True"));
             Assert.Equal(NetStatus.LinkOk, NetManager.Instance.status);
         }
 
@@ -116,9 +117,9 @@ namespace Game.Tests
             Engine.Step(World.HERT_TIME);
             // Replies are read only in Update, so these stay unanswered; the fifth finds four waiting.
             for (int i = 0; i < 4; i++) socket.SendHeartbeat();
-            Assert.Equal(0, Count("reconnect MainSocket"));
+            Assert.Equal(0, Count("reconnect True"));
             socket.SendHeartbeat();
-            Assert.Equal(1, Count("reconnect MainSocket"));
+            Assert.Equal(1, Count("reconnect True"));
         }
 
         [Fact]
@@ -165,22 +166,24 @@ namespace Game.Tests
             {
                 var socket = NewSocket();
                 socket.StartConnect("127.0.0.1", port);
-                // StartConnect keeps trying for 10 s of frame time, every 0.5 s.
+                // StartConnect keeps trying for 10 s of frame time, every 0.5 s; the failure comes
+                // once that is used up and the last attempt has answered (on a pool thread).
                 float elapsed = 0;
-                while (Count("fail False MainSocket") == 0 && elapsed < 12)
+                for (int frame = 0; Count("fail False True") == 0 && frame < 400; frame++)
                 {
                     Engine.Step(0.25f);
                     NetManager.Instance.HandleSocket();
                     elapsed += 0.25f;
                     Thread.Sleep(10);
                 }
-                Assert.InRange(elapsed, 9.75f, 11f);
+                Assert.Equal(1, Count("fail False True"));
+                Assert.True(elapsed >= 10f);
                 // One attempt at once, then one each 0.5 s: at most 21.
                 Assert.InRange(tries, 5, 21);
                 int triesAtFail = tries;
                 Run(() => false, 5);
                 Assert.Equal(triesAtFail, tries);
-                Assert.Equal(1, Count("fail False MainSocket"));
+                Assert.Equal(1, Count("fail False True"));
                 Assert.Equal(NetStatus.LinkFail, NetManager.Instance.status);
             }
             finally
@@ -201,12 +204,13 @@ namespace Game.Tests
                 World.CheckHert(true);
                 Assert.True(Run(() => server.ConnectionCount == 1));
                 server.DropConnections();
+                Assert.True(Run(() => Count("reconnect True") > 0));
                 Run(() => false, 25);
-                Assert.Equal(1, Count("reconnect MainSocket"));
+                Assert.Equal(1, Count("reconnect True"));
                 lock (events) Assert.DoesNotContain(events, e => e.StartsWith("fail"));
                 // LoginControl's retry loop then calls Reconnect, which links as a reconnect.
                 socket.Reconnect(5);
-                Assert.True(Run(() => Count("ok True MainSocket") == 1));
+                Assert.True(Run(() => Count("ok True True") == 1));
             }
             finally
             {
@@ -218,22 +222,23 @@ namespace Game.Tests
         public void NetUtilsSendArrivesAsWrittenAndIsCounted()
         {
             Connect(TestEnv.Server.TcpPort);
-            int seen = TestEnv.Server.Frames.Count(f => f.Cmd == 2001);
-            var bodies = new List<byte[]>();
+            int seen = TestEnv.Server.Frames.Count(f => f.Cmd == 2200);
+            long sent = World.totalSendFlow;
+            var bodies = new Dictionary<short, byte[]>();
             foreach (int size in new[] { 100, 300, 200 })
             {
                 var ms = new MemoryStream();
                 NetUtils.WriteInt(ms, size);
                 NetUtils.WriteString(ms, new string('x', size));
-                bodies.Add(ms.ToArray());
+                bodies[(short)(2000 + size)] = ms.ToArray();
                 NetUtils.Send(ms, (short)(2000 + size));
             }
-            long sent = World.totalSendFlow;
-            var ms2001 = new MemoryStream(bodies[0]);
-            NetUtils.Send(ms2001, 2001);
-            Assert.Equal(sent + 4 + bodies[0].Length, World.totalSendFlow);
-            Assert.True(TestEnv.RunUntil(() => TestEnv.Server.Frames.Count(f => f.Cmd == 2001) > seen));
-            Assert.Equal(bodies[0], TestEnv.Server.Frames.Last(f => f.Cmd == 2001).Body);
+            Assert.Equal(sent + bodies.Values.Sum(b => 4 + b.Length), World.totalSendFlow);
+            Assert.True(TestEnv.RunUntil(() => TestEnv.Server.Frames.Count(f => f.Cmd == 2200) > seen));
+            foreach (var sentBody in bodies)
+            {
+                Assert.Equal(sentBody.Value, TestEnv.Server.Frames.Last(f => f.Cmd == sentBody.Key).Body);
+            }
             // The send ranking lists the larger commands first.
             string stat = World.OutputFlowStat();
             int i300 = stat.IndexOf(" 2300 "), i200 = stat.IndexOf(" 2200 "), i100 = stat.IndexOf(" 2100 ");

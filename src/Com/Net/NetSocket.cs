@@ -364,7 +364,6 @@ namespace Com.Net
             {
                 if (this.tryEachTime <= 0)
                 {
-                    this.tryEachTime = tryConnectEachTime;
                     // When the measured average delay is above the configured limit, the backup
                     // address is used for this attempt.
                     if (avgDelay > GmCfg.bgpDelay)
@@ -377,6 +376,7 @@ namespace Com.Net
                         isUseBgp = false;
                         this.Connect(ip, port);
                     }
+                    this.tryEachTime = tryConnectEachTime;
                 }
             }
             else
@@ -557,6 +557,12 @@ namespace Com.Net
                     }
                 }
 
+                waitReceTime = 0;
+                // The next read is started only after this one is parsed, so no two reads run at
+                // once and byte order is kept; it goes to the socket this read came from, and into
+                // the catch if that socket was closed meanwhile.
+                ((Socket)ar.AsyncState).BeginReceive(this.receiveBuffer, 0, this.receiveBuffer.Length,
+                        SocketFlags.None, this.onReceive, ar.AsyncState);
             }
             catch (Exception e)
             {
@@ -564,12 +570,6 @@ namespace Com.Net
                 this.CheckReconnect();
                 return;
             }
-
-            waitReceTime = 0;
-            // The next read is started only after this one is parsed, so no two reads run at once
-            // and byte order is kept.
-            tcpClient.Client.BeginReceive(this.receiveBuffer, 0, this.receiveBuffer.Length,
-                    SocketFlags.None, this.onReceive, tcpClient.Client);
         }
 
         /// <summary>
@@ -681,6 +681,16 @@ namespace Com.Net
         /// <param name="isTimeout">是否是超时</param>
         public void Close(bool isTimeout = false)
         {
+            // Marked failed before the socket closes, so the read it aborts and Update's
+            // CheckReconnect no longer see LinkOk and do not ask for a reconnect a second time.
+            if (isTimeout)
+            {
+                this.setNetStatus(NetStatus.LinkTimeout);
+            }
+            else
+            {
+                this.setNetStatus(NetStatus.LinkFail);
+            }
             if (tcpClient != null)
             {
                 if (tcpClient.Client != null)
@@ -703,14 +713,6 @@ namespace Com.Net
                 this.netDatas.Clear();
                 // A new buffer, because packets still held could point into the old one.
                 this.byteArray = new ByteArray();
-            }
-            if (isTimeout)
-            {
-                this.setNetStatus(NetStatus.LinkTimeout);
-            }
-            else
-            {
-                this.setNetStatus(NetStatus.LinkFail);
             }
             tryConnectNum = 0;
             this.bodyBuffer = null;
@@ -748,14 +750,13 @@ namespace Com.Net
 
         /// <summary>
         /// Runs on a socket thread. The result of BeginConnect is checked through Connected before
-        /// EndConnect; a refused connect goes to RetryConnect.
+        /// EndConnect; a refused connect ends the attempt and Update's RetryConnect starts the next.
         /// </summary>
         private void ConnectCallBack(IAsyncResult asyncresult)
         {
             var socket = asyncresult.AsyncState as NetSocket;
             try
             {
-                socket.isConneting = false;
                 if (socket.tcpClient.Client != null && socket.tcpClient.Client.Connected)
                 {
                     socket.isStopSend = false;
@@ -773,6 +774,7 @@ namespace Com.Net
                     EventDispatcher.TriggerEvent(NetEvent.NetLinkOk1, socket);
                     isReconnect = false;
                     socket.tryConnectNum = 0;
+                    socket.isConneting = false;
                     // Zero stops the retry countdown and makes IsReconnecting false.
                     socket.tryConnectMaxTime = 0;
                     // Reading starts only after LinkOk is set, because OnReceive and IsConnected
@@ -782,13 +784,13 @@ namespace Com.Net
                 else
                 {
                     OutLog.Important("game start:connect to server " + socket.iPEndPoint + " fail,try num=" + socket.tryConnectNum, false);
-                    socket.RetryConnect();
+                    socket.isConneting = false;
                 }
             }
             catch (Exception ex)
             {
                 OutLog.Important("game start:connect to server " + socket.iPEndPoint + " error,try num=" + socket.tryConnectNum + ",error=" + ex.Message, false);
-                socket.RetryConnect();
+                socket.isConneting = false;
             }
         }
 

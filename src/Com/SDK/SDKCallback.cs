@@ -480,6 +480,10 @@ namespace Com.SDK
 					resultStr += string.Format ("{0}（{1}）\n", checkitem.name, item);
 				}
 			}
+			// Cheat tools found are reported through the important log.
+			if (result) {
+				OutLog.Important ("cheat tool:" + resultStr);
+			}
 		}
 	}
 
