@@ -40,7 +40,9 @@ public class LoginControl : BaseControl<LoginControl>
         switch (type)
         {
             case SocketType.ControlSocket:
-                // The session is live again, so a later drop starts the retry loop in NetTryReconnect.
+                // The session is live again: heartbeats start, and a later drop starts the retry loop
+                // in NetTryReconnect.
+                World.CheckHert(true);
                 World.isLogout = false;
                 if (!isReconnect)
                 {

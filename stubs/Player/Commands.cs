@@ -164,6 +164,7 @@ namespace Player
                 shows.Add(what);
             }
             if (shows.Count > 0) sb.Append(" [").Append(string.Join(", ", shows)).Append(']');
+            if (!(go.transform is RectTransform) && go.transform.position != Vector3.zero && go.GetComponent<Camera>() == null) sb.Append(" at ").Append(go.transform.position);
             sb.AppendLine();
             foreach (Transform child in go.transform)
             {

@@ -53,7 +53,7 @@ namespace Player
             while (!Engine.QuitRequested)
             {
                 string line;
-                while (clock.Elapsed.TotalSeconds >= waitUntil && lines.TryTake(out line))
+                while (!Engine.QuitRequested && clock.Elapsed.TotalSeconds >= waitUntil && lines.TryTake(out line))
                 {
                     Console.WriteLine("> " + line);
                     // The wait counts from when the command has run, so a slow first command cannot swallow it.
