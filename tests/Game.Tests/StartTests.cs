@@ -13,7 +13,6 @@ namespace Game.Tests
 {
     public class StartTests : IDisposable
     {
-        private static bool controlInited;
         private readonly List<string> log = new List<string>();
 
         public StartTests()
@@ -24,6 +23,8 @@ namespace Game.Tests
         public void Dispose()
         {
             Application.logMessageReceived -= Log;
+            TestEnv.RemoveListenersOf(Singleton<LoginControl>.Instance);
+            if (World.socket != null) World.CheckHert(false);
             World.isKick = false;
             World.isLogout = true;
         }
@@ -48,12 +49,8 @@ namespace Game.Tests
         {
             TestEnv.Reset();
             new GameObject("Main").AddComponent<LuaManager>().InitStart();
-            if (!controlInited)
-            {
-                Singleton<LoginControl>.Instance.Init();
-                controlInited = true;
-            }
             World.socket = new NetSocket(SocketType.MainSocket);
+            Singleton<LoginControl>.Instance.Init();
         }
 
         private bool TickUntil(string line, int ms = 3000)

@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Net;
 using System.Net.Http;
 using UnityEngine;
@@ -34,6 +37,25 @@ namespace Game.Tests
                     HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + server.HttpPort);
                 }
                 return server;
+            }
+        }
+
+        /// <summary>Takes an object's listeners out of the game's event table, so other tests don't reach it.</summary>
+        public static void RemoveListenersOf(object target)
+        {
+            IDictionary table = (IDictionary)typeof(EventDispatcher).GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            lock (table)
+            {
+                foreach (object key in new ArrayList(table.Keys))
+                {
+                    Delegate kept = null;
+                    foreach (Delegate d in ((Delegate)table[key]).GetInvocationList())
+                    {
+                        if (d.Target != target) kept = Delegate.Combine(kept, d);
+                    }
+                    if (kept == null) table.Remove(key);
+                    else table[key] = kept;
+                }
             }
         }
 
