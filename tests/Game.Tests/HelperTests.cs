@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,49 @@ namespace Game.Tests
             Assert.False(MathUtils.CheckInRect(new Vector3(2.1f, 0), 0, 0, 2, 1));
             Assert.Equal(-2, MathUtils.Diff(3u, 5u));
             Assert.Equal(0.5f, MathUtils.Sin(30), 3);
+        }
+
+        [Fact]
+        public void StaticAPI_turns_id_lists_into_bits_and_back()
+        {
+            Assert.Equal(5, Game.StaticAPI.GetNumberByIdList(new List<uint> { 1, 3 }));
+            Assert.Equal(new List<uint> { 1, 3 }, Game.StaticAPI.GetIdListByNumber(5));
+            List<uint> all = new List<uint> { 2, 31, 32 };
+            Assert.Equal(all, Game.StaticAPI.GetIdListByNumber(Game.StaticAPI.GetNumberByIdList(all)));
+            Assert.Empty(Game.StaticAPI.GetUintList());
+        }
+
+        [Fact]
+        public void GameDefine_web_params_and_PhoneUtil_network_and_platform_calls()
+        {
+            GameDefine.webparams = null;
+            Assert.Equal(string.Empty, GameDefine.GetWebParam(GameDefine.WEB_PARAM_UID));
+            GameDefine.webparams = new Dictionary<string, string> { { GameDefine.WEB_PARAM_UID, "42" } };
+            Assert.Equal("42", GameDefine.GetWebParam(GameDefine.WEB_PARAM_UID));
+
+            Application.SetSetting("reachability", "ReachableViaCarrierDataNetwork");
+            PhoneUtil.GetNetWorkType();
+            Assert.Equal("3G", PhoneUtil.nm);
+            Application.SetSetting("reachability", "ReachableViaLocalAreaNetwork");
+            PhoneUtil.GetNetWorkType();
+            Assert.Equal("WIFI", PhoneUtil.nm);
+
+            List<string> log = new List<string>();
+            Application.LogCallback record = (text, stack, type) => log.Add(text);
+            Application.logMessageReceived += record;
+            try
+            {
+                PhoneUtil.CopyTextToPhone("invite");
+                Application.SetSetting("platform", "WindowsPlayer");
+                PhoneUtil.StopTalk();
+            }
+            finally
+            {
+                Application.SetSetting("platform", "Android");
+                Application.logMessageReceived -= record;
+            }
+            Assert.Contains("AndroidJava: com.unity3d.player.UnityPlayer.currentActivity.CopyTextToPhone(invite)", log);
+            Assert.DoesNotContain(log, l => l.Contains("stopTalk"));
         }
 
         [Fact]
