@@ -109,6 +109,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Main_Update_advances_the_server_tick_and_runs_socket_timers_and_the_sound_frame()
+        {
+            TestEnv.Reset();
+            World.socket = new NetSocket(SocketType.MainSocket);
+            SoundManager.Init();
+            AudioSource music = GameObject.Find("Sound").transform.FindChild("music_source").GetComponent<AudioSource>();
+            // Start fails without the scene's canvas (logged, as the engine does); Update still runs each frame.
+            new GameObject("Main").AddComponent<global::Main>();
+            TestEnv.Frames(1);
+            bool ticked = false;
+            TimerHeap.AddTimer(0, 0, () => ticked = true);
+            SoundManager.MusicVolume = 0;
+            music.volume = 0.5f;
+            ulong tick = World.serverTick;
+
+            Engine.Step(0.05f);
+
+            Assert.Equal(tick + 50, World.serverTick);
+            Assert.True(ticked);
+            Assert.Equal(0f, music.volume);
+            TestEnv.RemoveListenersOf(null);
+        }
+
+        [Fact]
         public void LoginControl_sends_each_link_outcome_to_the_login_script()
         {
             StartLoginModule();
