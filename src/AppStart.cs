@@ -44,5 +44,7 @@ public class AppStart : MonoBehaviour
         Singleton<DefaultView>.Instance.OpenView();
         Singleton<ServerListView>.Instance.OpenView();
         EventDispatcher.TriggerEvent(GameEvent.UI_Open_LoginView);
+        // Start-up loading is over: the platform's NotNewVersion may now start its login.
+        Com.SDK.SDKManager.isCommonLoadingFinish = true;
     }
 }

@@ -160,6 +160,8 @@ public class Main : MonoBehaviour
     {
         LuaFramework.LuaManager luaScript = gameObject.AddComponent<LuaFramework.LuaManager>();
         luaScript.InitStart();
+        // The quit check calls into the entry script, so it opens once that script has started.
+        QuitUtils.isCheckQuite = true;
     }
 
     /*=================测试开始=================*/
@@ -197,6 +199,12 @@ public class Main : MonoBehaviour
         World.socket = new NetSocket(SocketType.MainSocket);
         World.socket.SetStatusListener(NetManager.Instance.ReceiveNetStatus);
         World.socket.SetDataListenner(NetManager.Instance.ReceiveNetData);
+        World.fightSocket = new NetSocket(SocketType.FightSocket);
+        World.fightSocket.SetStatusListener(NetManager.Instance.ReceiveNetStatus);
+        World.fightSocket.SetDataListenner(NetManager.Instance.ReceiveNetData);
+        World.watchSocket = new NetSocket(SocketType.WatchSocket);
+        World.watchSocket.SetStatusListener(NetManager.Instance.ReceiveNetStatus);
+        World.watchSocket.SetDataListenner(NetManager.Instance.ReceiveNetData);
     }
 
     void OnDestroy()

@@ -160,6 +160,11 @@ namespace Player
                     what += " " + d.value + " of [" + string.Join(", ", options) + "]";
                 }
                 else if (c is Toggle) what += ((Toggle)c).isOn ? " on" : " off";
+                else if (c is AudioSource)
+                {
+                    AudioSource s = (AudioSource)c;
+                    what += " \"" + (s.LastPlayed != null ? s.LastPlayed.name : string.Empty) + "\" " + (s.isPlaying ? "playing" : "stopped") + " volume " + s.volume.ToString("F2", CultureInfo.InvariantCulture);
+                }
                 else if (c is Camera) what += " size " + ((Camera)c).orthographicSize.ToString("F2", CultureInfo.InvariantCulture) + " at " + go.transform.position;
                 shows.Add(what);
             }

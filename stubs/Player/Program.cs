@@ -11,7 +11,7 @@ namespace Player
     {
         /// <summary>
         /// player [scene] [setting=value ...]: settings go to the engine (platform, data_path, ...)
-        /// and to the run settings (run_mode, server_type, use_assetbundle, formal_server, open_fps).
+        /// and to the run settings (run_mode, server_type, use_assetbundle, formal_server, open_fps, open_ping).
         /// </summary>
         public static int Main(string[] args)
         {
@@ -27,6 +27,7 @@ namespace Player
             AppStart.UseAssetbundle = bool.Parse(Application.GetSetting("use_assetbundle", AppStart.UseAssetbundle.ToString()));
             AppStart.IsFormalServer = bool.Parse(Application.GetSetting("formal_server", AppStart.IsFormalServer.ToString()));
             World.isOpenFps = bool.Parse(Application.GetSetting("open_fps", World.isOpenFps.ToString()));
+            World.isOpenPing = bool.Parse(Application.GetSetting("open_ping", World.isOpenPing.ToString()));
 
             Scenes.RegisterAll();
             if (!Engine.HasScene(scene))

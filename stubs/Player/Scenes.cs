@@ -33,7 +33,8 @@ namespace Player
             new GameObject("EventSystem").AddComponent<EventSystem>();
             new GameObject("HUDCanvas").AddComponent<Canvas>();
             new GameObject("HUDCamera").AddComponent<Camera>();
-            new GameObject("GameManager");
+            // The asset manager lives here and calls back after the scenes it loads are up.
+            Object.DontDestroyOnLoad(new GameObject("GameManager"));
             // The map camera pans and zooms as in the game's scenes.
             MainCamera().AddComponent<InputComponent>();
             new GameObject("Main").AddComponent<global::Main>();

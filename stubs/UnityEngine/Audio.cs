@@ -47,6 +47,9 @@ namespace UnityEngine
         [NonSerialized]
         private float playingUntil = -1;
 
+        /// <summary>Host: the clip playing or last played.</summary>
+        public AudioClip LastPlayed { get; private set; }
+
         public bool isPlaying
         {
             get { return Time.realtimeSinceStartup < playingUntil; }
@@ -82,6 +85,7 @@ namespace UnityEngine
         {
             float until = Time.realtimeSinceStartup + played.length / Math.Max(Math.Abs(pitch), 0.01f);
             playingUntil = Math.Max(playingUntil, until);
+            LastPlayed = played;
         }
     }
 }

@@ -78,7 +78,7 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        /// <summary>Sends OnApplicationQuit to every live script, then destroys the scene.</summary>
+        /// <summary>Sends OnApplicationQuit to every live script, destroys the scene, then saves the preferences.</summary>
         public static void Quit()
         {
             Broadcast("OnApplicationQuit");
@@ -86,6 +86,7 @@ namespace UnityEngine
             {
                 DestroyNow(go);
             }
+            PlayerPrefs.Save();
         }
 
         /// <summary>Clears the scene, coroutines, time and input (for tests that share one process).</summary>

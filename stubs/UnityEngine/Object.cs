@@ -210,6 +210,10 @@ namespace UnityEngine
             foreach (GameObject go in created)
             {
                 go.inScene = true;
+                foreach (Component c in go.GetComponentsInternal())
+                {
+                    Engine.Register(c);
+                }
             }
             Engine.AddRoot(root);
             Engine.ActivateHierarchy(root);

@@ -42,6 +42,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LoadSceneLevel_in_the_main_scene_calls_back_after_the_new_scene_is_up()
+        {
+            TestEnv.Reset();
+            Player.Scenes.RegisterAll();
+            Engine.LoadScene("main");
+            GameObject.Find("Main").GetComponent<global::Main>().enabled = false;
+            AssetManager manager = AssetManager.Instance;
+            bool called = false;
+            manager.LoadSceneLevel("config.unity3d", "testtriangle", go => called = true);
+            Assert.True(TestEnv.RunUntil(() => called, 20));
+            Assert.NotNull(GameObject.Find("TestTriangle"));
+            Assert.Same(manager, AssetManager.Instance);
+        }
+
+        [Fact]
         public void InitData_loads_the_config_bundle_over_frames_into_the_tables()
         {
             TestEnv.Reset();

@@ -138,6 +138,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Settings_set_alone_are_saved_when_the_game_quits()
+        {
+            TestEnv.Reset();
+            Setting.musicVolume = 0.125f;
+            Engine.Quit();
+            PlayerPrefs.Reload();
+            Assert.Equal(0.125f, Setting.musicVolume);
+        }
+
+        [Fact]
         public void Settings_survive_a_restart_of_the_preferences()
         {
             TestEnv.Reset();

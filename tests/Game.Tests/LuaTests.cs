@@ -93,6 +93,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Send1_from_Lua_goes_on_the_main_link_while_the_fight_socket_is_not_connected()
+        {
+            LuaManager lua = Start();
+            global::Main main = lua.gameObject.AddComponent<global::Main>();
+            main.enabled = false;
+            main.gameObject.SendMessage("InitSocket");
+            World.socket.StartConnect("127.0.0.1", TestEnv.Server.TcpPort);
+            Assert.True(TestEnv.RunUntil(() => { Com.Net.NetManager.Instance.HandleSocket(); return World.socket.IsConnected(); }));
+            int seen = TestEnv.Server.Frames.Count(f => f.Cmd == 3107);
+
+            Run(lua, @"local s = Com.Net.NetData.New('\5\0abc', 0, 5):GetMemoryStream()
+                Com.Net.NetUtils.Send1(s, 3107)
+                Com.Net.NetUtils.Send2(s, 3108)");
+            Assert.True(Logged("[Error] fight socket is net connect! cmd=3107"));
+            Assert.True(TestEnv.RunUntil(() => TestEnv.Server.Frames.Count(f => f.Cmd == 3107) > seen));
+            Assert.DoesNotContain(TestEnv.Server.Frames, f => f.Cmd == 3108);
+            World.socket.Close();
+        }
+
+        [Fact]
         public void CallFunction_passes_strings_numbers_and_objects()
         {
             LuaManager lua = Start();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using TcpListener = System.Net.Sockets.TcpListener;
 using System.Text;
 using System.Threading;
@@ -216,6 +217,21 @@ namespace Game.Tests
             {
                 server.Stop();
             }
+        }
+
+        [Fact]
+        public void AReplacedSocketsAbortedReadLeavesTheCurrentLinkUp()
+        {
+            var socket = Connect(TestEnv.Server.TcpPort);
+            // A read still pending on a socket that was closed and replaced, as Connect replaces it.
+            var old = new System.Net.Sockets.TcpClient();
+            old.Connect(IPAddress.Loopback, TestEnv.Server.TcpPort);
+            IAsyncResult read = old.Client.BeginReceive(new byte[1], 0, 1, System.Net.Sockets.SocketFlags.None, null, old.Client);
+            old.Close();
+            Assert.True(read.AsyncWaitHandle.WaitOne(2000));
+            typeof(NetSocket).GetMethod("OnReceive", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(socket, new object[] { read });
+            Assert.True(socket.IsConnected());
+            Assert.Equal(0, Count("reconnect True"));
         }
 
         [Fact]

@@ -134,15 +134,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Escape_asks_Lua_to_quit_once_the_gate_is_open()
+        public void Escape_asks_Lua_to_quit_once_Main_has_started_the_entry_script()
         {
-            MainObject().AddComponent<QuitUtils>();
+            TestEnv.Reset();
+            GameObject main = new GameObject("Main");
+            main.AddComponent<QuitUtils>();
+            main.AddComponent<global::Main>().enabled = false;
             TestEnv.Frames(1);
             Input.TapKey(KeyCode.Escape);
             TestEnv.Frames(2);
             Assert.DoesNotContain("main.EscapeQuit", log);
 
-            QuitUtils.isCheckQuite = true;
+            main.SendMessage("StartLuaScript");
             Input.TapKey(KeyCode.Escape);
             TestEnv.Frames(2);
             Assert.Single(log, "main.EscapeQuit");

@@ -112,6 +112,8 @@ namespace Game.Tests
             SoundManager.PlaySound(240001);
             Assert.True(Run(() => sound.isPlaying));
             Assert.Equal(0.6f, sound.volume, 3);
+            // The player's dump shows what each source plays.
+            Assert.Contains("sound_source [AudioSource \"hit\" playing volume 0.60]", Player.Commands.Dump());
         }
 
         [Fact]

@@ -76,7 +76,7 @@ namespace Game.Tests
             TestEnv.Reset();
             PlayerPrefs.Reload();
 
-            ProcessStartInfo start = new ProcessStartInfo("dotnet", "Player.dll main persistent_data_path=" + prefs);
+            ProcessStartInfo start = new ProcessStartInfo("dotnet", "Player.dll main open_fps=true open_ping=true persistent_data_path=" + prefs);
             start.WorkingDirectory = AppContext.BaseDirectory;
             start.RedirectStandardInput = true;
             start.RedirectStandardOutput = true;
@@ -93,6 +93,13 @@ namespace Game.Tests
                 player.StandardInput.WriteLine("wait 1");
                 player.StandardInput.WriteLine("click List/StartButton");
                 Assert.True(within(() => shown("LoginController.BeginLogin\tacct42")));
+                // The debug overlay with its ping line, as the open_fps and open_ping settings ask.
+                player.StandardInput.WriteLine("key K");
+                player.StandardInput.WriteLine("wait 1");
+                player.StandardInput.WriteLine("gui DEBUG FPS");
+                player.StandardInput.WriteLine("wait 1.5");
+                player.StandardInput.WriteLine("dump");
+                Assert.True(within(() => shown("ping：127.0.0.1/")));
                 player.StandardInput.WriteLine("quit");
                 Assert.True(player.WaitForExit(20000));
             }

@@ -49,6 +49,7 @@ namespace Game.Tests
             Application.logMessageReceived -= Log;
             proxy.Address = proxyAddress;
             AppStart.ServerType = 0;
+            Com.SDK.SDKManager.isLogining = false;
             if (World.socket != null) World.socket.Close();
         }
 
@@ -140,6 +141,11 @@ namespace Game.Tests
             Assert.Equal(new[] { "s999 本地", "自定义" }, view.serverList.options.ConvertAll(o => o.text));
             string entry = "127.0.0.1:" + TestEnv.Server.TcpPort;
             Assert.Equal(entry, view.inputText.text);
+            // Start-up loading is over, so the platform's answer to the update check starts its login.
+            main.AddComponent<Com.SDK.SDKCallback>();
+            main.SendMessage("NotNewVersion", "x");
+            Assert.Equal(1, Logged("currentActivity.SDKLogin()"));
+            Assert.Equal(8, Logged("currentActivity.isSurportFunc("));
 
             view.serverList.value = 1;
             view.inputText.text = "127.0.0.1:1";

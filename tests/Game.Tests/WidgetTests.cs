@@ -194,6 +194,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void A_prefab_copy_of_the_HUD_camera_follows_the_main_camera_too()
+        {
+            TestEnv.Reset();
+            Engine.BuildingAssets = true;
+            GameObject prefab = new GameObject("HUDCamera", typeof(Camera), typeof(HUDComponent));
+            Engine.BuildingAssets = false;
+            GameObject hud = Object.Instantiate(prefab);
+            GameObject main = new GameObject("MainCamera", typeof(Camera));
+            main.transform.position = new Vector3(1.4f, 0, -10);
+            Engine.Step(0.02f);
+            Assert.Equal(new Vector3(1.4f, 0, -10), hud.transform.position);
+        }
+
+        [Fact]
         public void ShaderUtil_sets_its_shader_on_the_shared_material()
         {
             TestEnv.Reset();

@@ -507,6 +507,12 @@ namespace Com.Net
         private void OnReceive(IAsyncResult ar)
         {
             var cnt = ((Socket)ar.AsyncState).EndReceive(ar, out socketError);
+            // A read that ends on a socket since replaced belongs to the old link, not the current one.
+            TcpClient current = tcpClient;
+            if (current == null || current.Client != ar.AsyncState)
+            {
+                return;
+            }
             if (socketError != SocketError.Success)
             {
                 OutLog.Error(null, "NetSocket OnReceive ERROR:" + socketError);
