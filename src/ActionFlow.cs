@@ -31,8 +31,9 @@ public class ActionFlow
 
     public void Stop()
     {
-        // A step must still be pending, since events[index] is read.
-        EventDispatcher.RemoveEventListener(events[index], EventHandle);
+        // Only a pending step is listened for; none is once every step has run or before any is added.
+        if (index < events.Count)
+            EventDispatcher.RemoveEventListener(events[index], EventHandle);
     }
 
     void AddEventListener()

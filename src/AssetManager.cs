@@ -109,7 +109,7 @@ public class AssetManager : MonoBehaviour
         string path = FileUtils.GetAssetBundlePath(fileName);
         AssetBundleLoader loader = new AssetBundleLoader(path, fileName, null, null, false, DownLoadState.Init, false, false);
         // Two calls made before the first load ends will both load the bundle; the check inside
-        // LoadAndCacheAllAsset keeps only the first loader.
+        // LoadAndCacheAllAsset keeps only the first loader and unloads the other.
         if (! sharedAssetDic.ContainsKey(fileName))
             StartCoroutine(LoadAndCacheAllAsset(true, loader, callback));
         else
@@ -206,11 +206,12 @@ public class AssetManager : MonoBehaviour
         }
 
         // The callback is registered before the in-progress check, so a load that is already
-        // running for this file delivers it when it finishes under the same key.
+        // running for this asset delivers it when it finishes under the same key; another asset of
+        // that file is queued.
         if (callback != null)
             this.AddCallback<T>(assetKey, callback);
 
-        if (loadingAssetsBundleDic.ContainsKey(fileName))
+        if (loadingAssetsBundleDic.ContainsKey(fileName) && GetAssetKey(fileName, loadingAssetsBundleDic[fileName].assetName, loadingAssetsBundleDic[fileName].assetType) == assetKey)
         {
             return loadingAssetsBundleDic[fileName];
         }
@@ -330,8 +331,8 @@ public class AssetManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Duplicates are detected by file name only, so a second request for another asset in the same
-    /// file is not queued.
+    /// Duplicates are detected by asset key, so a second request for another asset in the same
+    /// file is queued too.
     /// </summary>
     private void AddWaitingLoadAssetBundleLoader(AssetBundleLoader loader)
     {
@@ -340,7 +341,7 @@ public class AssetManager : MonoBehaviour
             // 判断重复加入情况
             foreach (AssetBundleLoader abLoader in waitingLoadAssetBundleList)
             {
-                if (abLoader.fileName.Equals(loader.fileName))
+                if (GetAssetKey(abLoader.fileName, abLoader.assetName, abLoader.assetType) == GetAssetKey(loader.fileName, loader.assetName, loader.assetType))
                 {
                     return;
                 }
@@ -454,6 +455,11 @@ public class AssetManager : MonoBehaviour
                 {
                     if (!sharedAssetDic.ContainsKey(loader.fileName))
                         sharedAssetDic.Add(loader.fileName, loader);
+                    else
+                    {
+                        loader.UnloadAssetBundle(false);
+                        loader = sharedAssetDic[loader.fileName];
+                    }
                 }
             }
 

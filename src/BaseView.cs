@@ -175,7 +175,7 @@ public class BaseView<T> : Singleton<T> where T : new()
         this.loadedViewCallback = callback;
         if(isLoaded)
         {
-            if (null != this.loadedViewCallback)
+            if (null != this.loadedViewCallback && gameObject != null)
             {
                 this.loadedViewCallback();
             }

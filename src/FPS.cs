@@ -31,7 +31,7 @@ public class StatData
     /// </summary>
     public static string GetTitle()
     {
-        return "time\tfps\tping\tdelay\tdelay2\tspeed\tdist\tcount\tlight\tplayer\tbody\tclient_move_diff\tserver_move_diff\tsend_flow_ps\tsend_count_ps\trece_flow_ps\trece_count_ps";
+        return "time\tfps\tping\tdelay\tspeed\tdist\tcount\tlight\tplayer\tbody\tclient_move_diff\tserver_move_diff\tsend_flow_ps\tsend_count_ps\trece_flow_ps\trece_count_ps";
     }
 
     /// <summary>
@@ -108,6 +108,7 @@ public class FPS : MonoBehaviour
 
     private float[] delayList;
     private uint ping;
+    private int lastTouchCount;
 
     void Start()
     {
@@ -123,11 +124,12 @@ public class FPS : MonoBehaviour
             isOpenGUI = !isOpenGUI;
         }
 
-        // This flips once per frame for as long as five or more touches are held.
-        if (Input.touchCount >= 5)
+        // This flips once when a fifth touch arrives, not on every frame that they are held.
+        if (Input.touchCount >= 5 && lastTouchCount < 5)
         {
             isOpenGUI = !isOpenGUI;
         }
+        lastTouchCount = Input.touchCount;
 
         frame++;
 

@@ -4,17 +4,16 @@ using UnityEngine;
 public class ResManager {
     public static ResManager Instance = new ResManager ();
     /// <summary>
-    /// Checks ResPool first and falls back to Resources.Load. The extension is cut at the first
-    /// '.', so "ui/icon.png" becomes "ui/icon", and a dot inside a folder name cuts the path there
-    /// too.
+    /// Checks ResPool first and falls back to Resources.Load. The extension is cut at the last
+    /// '.' after the last '/', so "ui.v2/icon.png" becomes "ui.v2/icon".
     /// </summary>
     public UnityEngine.Object Load(string url, Type type = null)
     {
         if (StringUtils.isEmpty(url)) return null;
         //去掉后缀，这是unity Resources官方强制要求的
-        if (url.IndexOf(".") > -1)
+        if (url.LastIndexOf(".") > url.LastIndexOf("/"))
         {
-            url = url.Substring(0, url.IndexOf("."));
+            url = url.Substring(0, url.LastIndexOf("."));
         }
         if( Com.Core.Loader.ResPool.instance.hasLoadedRes(url)){
             return Com.Core.Loader.ResPool.instance.getLoaedRes(url);

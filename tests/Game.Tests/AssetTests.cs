@@ -107,6 +107,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LoadAsset_answers_other_assets_of_a_file_asked_while_it_waits_or_loads()
+        {
+            TestEnv.Reset();
+            new GameObject("GameManager");
+            TextAsset music = null, cheat = null, filter = null;
+            AssetManager.Instance.LoadAsset<TextAsset>("config.unity3d", t => music = t, "music");
+            AssetManager.Instance.LoadAsset<TextAsset>("config.unity3d", t => cheat = t, "cheat");
+            TestEnv.Frames(1);
+            AssetManager.Instance.LoadAsset<TextAsset>("config.unity3d", t => filter = t, "filter_sub");
+            Assert.True(TestEnv.RunUntil(() => music != null && cheat != null && filter != null, 20));
+            Assert.Equal("cheat", cheat.name);
+            Assert.Equal("filter_sub", filter.name);
+        }
+
+        [Fact]
         public void A_shared_bundle_answers_at_once_and_a_missing_bundle_answers_null_without_blocking_the_queue()
         {
             TestEnv.Reset();
@@ -160,6 +175,24 @@ namespace Game.Tests
             Assert.Equal("local0001 v1.0.0", GameDefine.GetLocalVersion());
             Assert.Equal("1.0.0", GameDefine.GetVersionCode());
             Assert.Equal("Botns", ResManager.Instance.Load("Prefabs/Botns.prefab", typeof(GameObject)).name);
+        }
+
+        [Fact]
+        public void ResManager_cuts_only_the_extension_of_a_dotted_path()
+        {
+            string dataPath = Application.dataPath;
+            string data = System.IO.Path.Combine(TestEnv.PersistentPath, "data");
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(data, "Resources", "ui.v2"));
+            System.IO.File.WriteAllText(System.IO.Path.Combine(data, "Resources", "ui.v2", "tip.1.txt"), "tip one");
+            Application.SetSetting("data_path", data);
+            try
+            {
+                Assert.Equal("tip one", ((TextAsset)ResManager.Instance.Load("ui.v2/tip.1.txt")).text);
+            }
+            finally
+            {
+                Application.SetSetting("data_path", dataPath);
+            }
         }
     }
 }

@@ -103,6 +103,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ActionFlow_stops_before_any_step_and_after_the_last()
+        {
+            List<string> done = new List<string>();
+            new ActionFlow().Stop();
+            ActionFlow flow = new ActionFlow();
+            flow.AddAction("flow_stop1", () => done.Add("one"));
+            EventDispatcher.TriggerEvent("flow_stop1");
+            flow.Stop();
+            Assert.Equal(new[] { "one" }, done);
+        }
+
+        [Fact]
         public void TimerHeap_fires_timers_added_from_another_thread_in_time_order_on_Tick()
         {
             List<string> fired = new List<string>();

@@ -62,6 +62,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void StatData_rows_have_a_value_under_each_title()
+        {
+            StatData data = new StatData();
+            data.delay = 7;
+            data.speed = 2.5f;
+            List<string> title = new List<string>(StatData.GetTitle().Split('\t'));
+            string[] row = data.ToString().Split('\t');
+            Assert.Equal(title.Count, row.Length);
+            Assert.Equal("7", row[title.IndexOf("delay")]);
+            Assert.Equal("2.5", row[title.IndexOf("speed")]);
+        }
+
+        [Fact]
         public void FPS_clears_the_prefs_and_the_customer_area()
         {
             OpenFps();

@@ -25,7 +25,9 @@ namespace Game.Tests
         public class ProbeView : BaseView<ProbeView>
         {
             public List<string> calls = new List<string>();
-            public override string prefabName { get { return "DefaultView"; } }
+            public string prefab = "DefaultView";
+            public override string prefabName { get { return prefab; } }
+            public Transform Child(string name) { return FindTransform(name); }
             public override Transform layer { get { return ViewManager.DefaultLayer; } }
             protected override void Init() { calls.Add("init"); }
             protected override void HanderAfterOpenView() { calls.Add("open"); }
@@ -235,6 +237,19 @@ namespace Game.Tests
             Assert.True(view.gameObject.activeSelf);
             Assert.Equal(new[] { "init", "open", "second callback", "close", "open" }, view.calls);
             Assert.Equal(1, ViewManager.DefaultLayer.childCount);
+        }
+
+        [Fact]
+        public void BaseView_loaded_again_while_loading_calls_back_once_when_its_children_are_found()
+        {
+            LoginScene();
+            ProbeView view = new ProbeView();
+            view.prefab = "ServerListView";
+            view.LoadView(() => view.calls.Add("first callback"));
+            view.LoadView(() => view.calls.Add("second callback " + (view.Child("StartButton") != null)));
+            Assert.True(TestEnv.RunUntil(() => view.gameObject != null));
+            TestEnv.Frames(5);
+            Assert.Equal(new[] { "init", "second callback True" }, view.calls);
         }
 
         [Fact]
