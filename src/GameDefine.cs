@@ -39,7 +39,7 @@ public class GameDefine
 	public static int SC_LOAD_ENTERGAME_SOURCE = 40;
     public static int SC_ENTER_GAME = 41;
 
-	public static Color grayColor = Color.cyan;
+	public static Color grayColor = Color.gray;
 	public static Vector3 loadOffset = new Vector3(0, 0, 700);
 
 	public static readonly string WEB_PARAM_CDN = "cdn";

@@ -17,6 +17,8 @@ public class Main : MonoBehaviour
 
     private CanvasGroup cg;
 
+    private float tickRest;
+
     void Start()
     {
 
@@ -110,9 +112,11 @@ public class Main : MonoBehaviour
     /// </summary>
     void Update()
     {
-        // The cast truncates fractions each frame: a 16.7 ms frame adds 16, so serverTick falls
-        // behind real time.
-        World.serverTick += (ulong)(Time.deltaTime * 1000);
+        // Whole milliseconds go to serverTick and the fraction is carried to the next frame, so
+        // serverTick keeps up with real time.
+        tickRest += Time.deltaTime * 1000;
+        World.serverTick += (ulong)tickRest;
+        tickRest %= 1;
         // Socket data is handled before timers tick, so timers firing this frame see data received
         // this frame.
         NetManager.Instance.HandleSocket();

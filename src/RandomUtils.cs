@@ -10,8 +10,8 @@ public static class RandomUtils
     public static Random CreateRandom()
     {
         long seed = DateTime.Now.Ticks;
-        // Folds the 64-bit tick count into 32 bits by OR-ing the low and high halves.
-        return new System.Random(((int)(seed & 0xffffffffL) | (int)(seed >> 32)));
+        // Folds the 64-bit tick count into 32 bits by XOR-ing the low and high halves.
+        return new System.Random(((int)(seed & 0xffffffffL) ^ (int)(seed >> 32)));
     }
 
     /// <summary>

@@ -12,10 +12,9 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour where T : SingletonMonoBe
 	}
 	protected virtual void Awake()
 	{
-		// Applied before the duplicate check, so a second instance is already marked persistent
-		// when it throws.
-		DontDestroyOnLoad (this);
+		// Only the first instance is made persistent; a rejected duplicate goes with its scene.
 		if(uniqueInstance == null){  
+			DontDestroyOnLoad (this);
 			uniqueInstance = (T) this;  
 			Exists = true;  
 		} 

@@ -89,9 +89,8 @@ public class StringUtils
         {
             return sourceStr.Substring(beginIndex);
         }
-        // The second argument of string.Substring is a length, so endIndex is used as a length:
-        // ("abcdef", 2, 3) returns "cde".
-        return sourceStr.Substring(beginIndex, endIndex);
+        // The end position is not included: ("abcdef", 2, 4) returns "cd".
+        return sourceStr.Substring(beginIndex, endIndex - beginIndex);
     }
 
     /// <summary>

@@ -11,6 +11,7 @@ public class Setting
         MusicVolume,
         SoundVolume,
         Guided,
+        Percent,
     }
 
     /// <summary>
@@ -32,13 +33,12 @@ public class Setting
     }
 
     /// <summary>
-    /// Uses the same key as soundVolume but as an int; the int and float values are stored
-    /// separately and do not convert.
+    /// Stored under its own key, apart from soundVolume.
     /// </summary>
     public static int percent
     {
-        get { return loadSetting(Type.SoundVolume, 50); }
-        set { saveSetting(Type.SoundVolume, value); }
+        get { return loadSetting(Type.Percent, 50); }
+        set { saveSetting(Type.Percent, value); }
     }
     /// <summary>
     /// Stored as 1 or 0; any other stored value reads as false.

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
 using Com.Core.Loader;
 using Com.Data;
 using UnityEngine;
@@ -90,6 +92,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Bundle_filter_words_on_separate_lines_each_match()
+        {
+            Tables.Load();
+            string dir = Path.Combine(TestEnv.PersistentPath, "filterbundle");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "filter_sub.xml"), "坏词\r\nbadword\n作弊码");
+            MethodInfo loaded = typeof(TDataController).GetMethod("onLoadComplete", BindingFlags.Instance | BindingFlags.NonPublic);
+            try
+            {
+                loaded.Invoke(TDataController.Instance, new object[] { AssetBundle.LoadFromFile(dir) });
+                Assert.True(TFilter.IsContainFilterWord("a badword"));
+                Assert.Equal("这是河蟹吗", TFilter.TextFilter("这是坏词吗"));
+            }
+            finally
+            {
+                loaded.Invoke(TDataController.Instance, new object[] { AssetBundle.LoadFromFile(FileUtils.GetAssetBundlePath("config.unity3d")) });
+            }
+        }
+
+        [Fact]
         public void LoadAsset_answers_two_requests_with_one_load_then_from_the_cache_at_once()
         {
             TestEnv.Reset();
@@ -146,7 +168,7 @@ namespace Game.Tests
         [Fact]
         public void InitConfig_builds_the_paths_from_the_config_text()
         {
-            GameConfig.InitConfig("cache_path=/cache\n\n" + GameConfig.versionType + "_cdnres_path=http://cdn.example/res\n");
+            GameConfig.InitConfig("cache_path=/cache\n\nstable_cdnres_path=http://cdn.example/res\n");
             Assert.Equal("http://cdn.example/res", GameConfig.CDN_RES_PATH);
             Assert.Equal(Application.persistentDataPath + "/cache/", GameConfig.CACHE_PATH);
             Assert.StartsWith("http://cdn.example/res/version.cfg?t=", GameConfig.REMOTE_VERSION_PATH);

@@ -67,6 +67,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SingletonMonoBehaviour_keeps_only_the_first_instance_across_a_scene_load()
+        {
+            TestEnv.Reset();
+            Engine.RegisterScene("onlyone", () => new GameObject("b").AddComponent<OneOnly>());
+            OneOnly first = new GameObject("a").AddComponent<OneOnly>();
+            Engine.LoadScene("onlyone");
+            Engine.LoadScene("onlyone");
+
+            Assert.Same(first, OneOnly.Instance);
+            Assert.Single(Engine.SceneRoots(), go => go.name == "b");
+            Object.DestroyImmediate(first.gameObject);
+        }
+
+        [Fact]
         public void ItemView_finds_children_by_name_at_any_depth()
         {
             TestEnv.Reset();

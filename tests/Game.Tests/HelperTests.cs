@@ -104,7 +104,8 @@ namespace Game.Tests
             Assert.Equal("a-b.c", StringUtils.ReplaceFirst("a.b.c", ".", "-", 0));
             Assert.Equal("a.b-c", StringUtils.ReplaceFirst("a.b.c", ".", "-", 2));
             Assert.Equal("abXc", StringUtils.Insert("abc", "X", 2));
-            Assert.Equal("cde", StringUtils.Substring("abcdef", 2, 3));
+            Assert.Equal("cd", StringUtils.Substring("abcdef", 2, 4));
+            Assert.Equal("ef", StringUtils.Substring("abcdef", 4, 6));
             Assert.Equal('0', StringUtils.CharAtIndex("ab", 5));
             Assert.True(StringUtils.isEmpty(""));
             Assert.Equal("[89f64f]10[-]", ColorUtils.GetColorStr("10", ColorUtils.GREEN));
@@ -135,6 +136,19 @@ namespace Game.Tests
             System.Threading.Thread.Sleep(20);
             GameConfig.AddSchedule(key);
             Assert.Equal(first, GameConfig.GetSchedules()[key]);
+        }
+
+        [Fact]
+        public void Sound_volume_and_percent_are_kept_apart()
+        {
+            TestEnv.Reset();
+            PlayerPrefs.DeleteKey("SoundVolume");
+            Setting.soundVolume = 0.5f;
+            Setting.percent = 30;
+            // The engine keeps one value a key, of the type last set.
+            Assert.Equal(0, PlayerPrefs.GetInt("SoundVolume"));
+            Assert.Equal(0.5f, Setting.soundVolume);
+            Assert.Equal(30, Setting.percent);
         }
 
         [Fact]

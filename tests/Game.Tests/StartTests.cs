@@ -135,6 +135,10 @@ namespace Game.Tests
 
             Assert.Equal(tick + 50, World.serverTick);
             Assert.True(ticked);
+            // 62.5 ms frames: the half milliseconds add up.
+            Engine.Step(0.0625f);
+            Engine.Step(0.0625f);
+            Assert.Equal(tick + 175, World.serverTick);
             Assert.Equal(0f, music.volume);
             TestEnv.RemoveListenersOf(null);
         }

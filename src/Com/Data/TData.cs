@@ -31,9 +31,9 @@ namespace Com.Data
                 string fileName = info.GetValue(null) as string;
 
 
-                // Not the same folder as the "Assets/..." path the controller uses; with asset
-                // bundles only the last segment counts.
-                fileName = "Asset/AssetsLibrary/Data/xml/" + fileName;
+                // The same "Assets/..." path as the controller's filter file; with asset bundles
+                // only the name between the last slash and the extension counts.
+                fileName = "Assets/AssetsLibrary/Data/xml/" + fileName + ".xml";
                 var result = TDataController.Instance.FormatXmlData<T>(fileName);
                 if (result == null) OutLog.Error(null, "can't find xml:" + fileName);
                 return result ?? new Dictionary<int, T>();

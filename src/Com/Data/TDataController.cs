@@ -52,8 +52,8 @@ namespace Com.Data
 
             if (AppStart.UseAssetbundle)
             {
-                // Bundle filters are split on commas only; the file path splits on newlines too.
-                TFilter.SetWorldFilters(dataTextDic["filter_sub"].Split(new char[] { ',' }));
+                // Split on commas and newlines, as the file path does.
+                TFilter.SetWorldFilters(dataTextDic["filter_sub"].Split(new char[] { ',', '\n' }));
             }
             else
             {
@@ -128,8 +128,9 @@ namespace Com.Data
             if (AppStart.UseAssetbundle)
             {
                 int t = fileName.LastIndexOf('/');
-                // Keeps only the part after the last slash, matching the keys from onLoadComplete.
-                string assetName = fileName.Substring(t + 1, fileName.Length - 1 - t);
+                // Keeps only the name between the last slash and the extension, matching the keys
+                // from onLoadComplete.
+                string assetName = fileName.Substring(t + 1, fileName.LastIndexOf('.') - t - 1);
                 if (dataTextDic.ContainsKey(assetName))
                     text = dataTextDic[assetName];
                 else

@@ -30,7 +30,7 @@ namespace Com.Data{
 		//从词库筛选随机名称
 		public static void PrintValidName(){
 			foreach(string name in GetLib1()){
-				if(TFilter.IsLegalText (name)){
+				if(!TFilter.IsLegalText (name)){
 					Debug.Log (name);
 				}
 			}
