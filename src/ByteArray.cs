@@ -113,6 +113,6 @@ public class ByteArray
         endPos -= startPos;
         startPos = 0;
         this.bytes = newBytes;
-        this.isReadEnd = false;
+        this.isReadEnd = true;
     }
 }

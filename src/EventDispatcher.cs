@@ -27,6 +27,16 @@ public static class EventDispatcher
 
     public static void RemoveEventListener(string eventType, Action handler)
     {
+        Remove(eventType, handler);
+    }
+
+    public static void RemoveEventListener<T>(string eventType, Action<T> handler)
+    {
+        Remove(eventType, handler);
+    }
+
+    private static void Remove(string eventType, Delegate handler)
+    {
         lock (eventTable)
         {
             Delegate d;

@@ -104,7 +104,22 @@ public class ServerListView : BaseView<ServerListView>
         // The list URL must already be set on LoginModel before Init starts this coroutine.
         WWW w = new WWW(Singleton<LoginModel>.Instance.serverListURL);
         yield return w;
-        _ssi = JsonUtility.FromJson<ServersInfo>(w.text);
+        // A failed request or a body that is not the list's JSON gives an empty list, so only the
+        // custom entry is offered and a typed address still connects.
+        try
+        {
+            _ssi = JsonUtility.FromJson<ServersInfo>(w.text);
+        }
+        catch (System.Exception)
+        {
+            _ssi = null;
+        }
+        if (_ssi == null || _ssi.server_list == null)
+        {
+            OutLog.Error(this, "请检查服务器配置 " + w.error);
+            _ssi = new ServersInfo();
+            _ssi.server_list = new Server[0];
+        }
         int count = _ssi.server_list.Length;
         for (int i = 0; i < count; i++)
         {
@@ -122,7 +137,10 @@ public class ServerListView : BaseView<ServerListView>
         // HanderAfterOpenView covers the other order through isLoadOver.
         if (AppStart.ServerType == 1)
         {
-            StartContentOnly();
+            if (isOpened)
+            {
+                StartContentOnly();
+            }
         }
         else
         {

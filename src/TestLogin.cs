@@ -90,14 +90,18 @@ public class TestLogin : MonoBehaviour
         clientNum = GUI.TextField(TextRect2, clientNum);
         startAcct = GUI.TextField(TextRect3, startAcct);
         
-        // Every press opens a fresh batch of sockets with ids from 0 and adds another heartbeat
-        // timer, so repeated presses duplicate ids and heartbeats.
+        // Every press opens another batch of sockets, their ids going on from the last batch; the
+        // heartbeat timer is added by the first press only.
         if (GUI.Button(ButtonRect, " 连接 socket "))
         {
             UpdateCustomer("准备连接...");
             Content();
             // First heartbeat after 10 seconds, then every 20 seconds.
-            TimerHeap.AddTimer(10000, 20000, SendHert);
+            if (!isContent)
+            {
+                isContent = true;
+                TimerHeap.AddTimer(10000, 20000, SendHert);
+            }
         }
 
         if (GUI.Button(ButtonRect1, " 开始游戏 "))
@@ -173,10 +177,10 @@ public class TestLogin : MonoBehaviour
         for (int i = 0; i < CLIENT_NUM; i++)
         {
             Com.Net.NetSocket mainNetSocket = new Com.Net.NetSocket(Com.Net.SocketType.MainSocket);
-            mainNetSocket.id = i;
+            mainNetSocket.id = clientList.Count;
             clientList.Add(mainNetSocket);
-            // Socket ids equal their loop index, which CheckSocket adds to the start account.
-            clientListDic[i] = mainNetSocket;
+            // Ids go on across presses; CheckSocket adds the id to the start account.
+            clientListDic[mainNetSocket.id] = mainNetSocket;
 
             int port2 = Convert.ToInt32(port);
             mainNetSocket.StartConnect(ip, port2, string.Empty, 0);
@@ -269,6 +273,7 @@ public class TestLogin : MonoBehaviour
 
     void OnDestroy()
     {
+        EventDispatcher.RemoveEventListener<Com.Net.NetSocket>(Com.Net.NetEvent.NetLinkOk1, this.NetLinkOk);
         foreach (var v in clientList)
         {
             v.Close(false);

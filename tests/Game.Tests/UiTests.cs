@@ -216,6 +216,53 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Server_type_1_list_loaded_while_the_view_is_closed_connects_once_when_it_opens()
+        {
+            LoginScene().AddComponent<CoroutineUtil>();
+            AppStart.ServerType = 1;
+            ServerListView view = new ServerListView();
+            view.OpenView();
+            view.CloseView();
+            Assert.True(TestEnv.RunUntil(() => view.serverList != null && view.serverList.options.Count == 2));
+            int before = TestEnv.Server.ConnectionCount;
+
+            view.OpenView();
+            Assert.True(Connected(before));
+            Assert.Equal(1, Logged("try connect to server"));
+        }
+
+        [Fact]
+        public void A_list_that_fails_or_is_not_the_list_offers_the_custom_entry_and_a_typed_address_connects()
+        {
+            LoginScene().AddComponent<CoroutineUtil>();
+            ServerListView view = null;
+            foreach (string body in new[] { "<html>maintenance</html>", "{\"code\":1}", "unreachable" })
+            {
+                TcpListener list = ListServer(body);
+                try
+                {
+                    proxy.Address = new Uri("http://127.0.0.1:" + ((IPEndPoint)list.LocalEndpoint).Port);
+                    if (body == "unreachable") list.Stop();
+                    view = new ServerListView();
+                    view.OpenView();
+                    Assert.True(TestEnv.RunUntil(() => view.serverList != null && view.serverList.options.Count == 1), body);
+                    Assert.Equal("自定义", view.serverList.options[0].text);
+                }
+                finally
+                {
+                    list.Stop();
+                }
+            }
+            Assert.Equal(3, Logged("请检查服务器配置"));
+            Assert.Equal(0, Logged("Exception"));
+
+            view.inputText.text = "127.0.0.1:" + TestEnv.Server.TcpPort;
+            int before = TestEnv.Server.ConnectionCount;
+            EventSystem.Click(view.startButton.gameObject, 1);
+            Assert.True(Connected(before));
+        }
+
+        [Fact]
         public void BaseView_opened_again_while_loading_loads_once_and_reopens_without_loading()
         {
             LoginScene();

@@ -108,7 +108,7 @@ namespace Com.Net
             {
                 int j = src % 256;
                 dest[i] = (byte)(j & 0xff);    //0xff d是16进制标识符 1位=2byte   “与”运算符，两位同时为“1”，结果才为“1”，否则为0
-                src /= 256;
+                src >>= 8;
             }
             return dest;
         }
