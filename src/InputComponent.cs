@@ -20,10 +20,10 @@ public class InputComponent : MonoBehaviour
     Transform mainCameraTrans;
 
     /// <summary>
-    /// Field initialisers read Screen once at creation; a later resolution or orientation change is
-    /// not picked up.
+    /// Init reads Screen once, as the engine allows no Screen reads in field initialisers; a later
+    /// resolution or orientation change is not picked up.
     /// </summary>
-    float whRatio = (float)Screen.width / (float)Screen.height * 1.0f;
+    float whRatio;
     float bgWidth = 0;
     float bgHeight = 0;
 
@@ -31,8 +31,8 @@ public class InputComponent : MonoBehaviour
     /// Screen size relative to a 1280x720 reference, so a swipe of the same share of the screen
     /// pans the same distance at any resolution.
     /// </summary>
-    float viewPortScaleX = Screen.width / 1280f;
-    float viewPortScaleY = Screen.height / 720f;
+    float viewPortScaleX;
+    float viewPortScaleY;
 
     public Vector3 CameraMin = new Vector3();
     public Vector3 CameraMax = new Vector3();
@@ -125,6 +125,9 @@ public class InputComponent : MonoBehaviour
         this.bgHeight = bgHeight;
         this.minCameraSize = minCameraSize;
         this.maxCameraSize = maxCameraSize;
+        whRatio = (float)Screen.width / (float)Screen.height * 1.0f;
+        viewPortScaleX = Screen.width / 1280f;
+        viewPortScaleY = Screen.height / 720f;
 
         InitCamera();
         isInit = true;
@@ -159,8 +162,8 @@ public class InputComponent : MonoBehaviour
         // = 9.2. If the view is larger than the map the value goes negative and min and max swap.
         float y = bgHeight / 2 - camHeight;
         // Visible half-width is aspect times half-height: 16:9 at size 3.6 gives 6.4, so x = 16.64
-        // - 6.4 = 10.24.
-        float x = bgWidth / 2 - whRatio * camHeight;
+        // - 6.4 = 10.24. A view wider than the map keeps x at 0, centred.
+        float x = Mathf.Max(0, bgWidth / 2 - whRatio * camHeight);
         CameraMin = new Vector3(-x, -y);
         CameraMax = new Vector3(x, y);
     }
@@ -509,7 +512,8 @@ public class InputComponent : MonoBehaviour
         // Same bounds as CheckCameraLimits, but applied to the actual position to catch zoom-out
         // and coast overshoot.
         maxY = bgHeight / 2 - mainCamera.orthographicSize;
-        maxX = bgWidth / 2 - whRatio * mainCamera.orthographicSize;
+        // A view wider than the map has no room to pan: 0 keeps it centred.
+        maxX = Mathf.Max(0, bgWidth / 2 - whRatio * mainCamera.orthographicSize);
 
         limitX = mainCameraTrans.position.x;
         limitY = mainCameraTrans.position.y;

@@ -204,11 +204,13 @@ public class MathUtils
 
     public static bool on_segment(Vector3 p1, Vector3 p2, Vector3 p3)
     {
-        //只验证了X方向
+        //验证X和Y方向
         double minX = p1.x < p2.x ? p1.x : p2.x;
         double maxX = p1.x > p2.x ? p1.x : p2.x;
+        double minY = p1.y < p2.y ? p1.y : p2.y;
+        double maxY = p1.y > p2.y ? p1.y : p2.y;
 
-        if (minX <= p3.x && p3.x <= maxX)
+        if (minX <= p3.x && p3.x <= maxX && minY <= p3.y && p3.y <= maxY)
             return true;
         return false;
     }

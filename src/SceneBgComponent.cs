@@ -16,9 +16,9 @@ public class SceneBgComponent : MonoBehaviour
     public static string MOUSE_Y = "Mouse Y";
     public static float DRAG_LIMIT_PIX = 20f;
 
-    float whRatio               = (float)Screen.width / (float)Screen.height * 1f;
-    float viewPortScaleX        = (float)Screen.width / 1280f;
-    float viewPortScaleY        = (float)Screen.height / 720f;
+    float whRatio;
+    float viewPortScaleX;
+    float viewPortScaleY;
 
     public float moveSpeed      = 15.0f;
     public float sizeSpeed      = 20.0f;
@@ -420,8 +420,8 @@ public class SceneBgComponent : MonoBehaviour
         /// max min pos; 
         maxY = bgHeight / 2f - mainCamera.orthographicSize;
         // Half the visible width is whRatio times orthographicSize, so the camera edge stays
-        // inside the background. If the view is bigger than the background, maxX becomes negative.
-        maxX = bgWidth / 2f - whRatio * mainCamera.orthographicSize;
+        // inside the background. If the view is wider than the background, maxX stays 0, centred.
+        maxX = Mathf.Max(0f, bgWidth / 2f - whRatio * mainCamera.orthographicSize);
 
         limitX = mainCameraTrans.position.x;
         limitY = mainCameraTrans.position.y;
@@ -528,6 +528,7 @@ public class SceneBgComponent : MonoBehaviour
         if (Application.platform != RuntimePlatform.WindowsEditor)
             return;
 
+        touch1.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
         StartDrag();
     }
 
@@ -536,6 +537,7 @@ public class SceneBgComponent : MonoBehaviour
         if (Application.platform != RuntimePlatform.WindowsEditor)
             return;
 
+        touch1.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
         OnDrag();
     }
 
@@ -544,6 +546,7 @@ public class SceneBgComponent : MonoBehaviour
         if (Application.platform != RuntimePlatform.WindowsEditor)
             return;
 
+        touch1.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
         EndDrag();
     }
     #endregion
@@ -598,7 +601,7 @@ public class SceneBgComponent : MonoBehaviour
     {
         orthographicSize = mainCamera.orthographicSize;
 
-        positionDelta = touch1.position - oldMousePosition;
+        positionDelta = (Vector3)touch1.position - oldMousePosition;
 
         // A turn of more than about 32 degrees resets the start point and time, so inertia uses
         // only the latest straight swipe.
@@ -641,7 +644,7 @@ public class SceneBgComponent : MonoBehaviour
     void CheckCameraLimits()
     {
         orthographicSize = mainCamera.orthographicSize;
-        CameraMax.x = bgWidth / 2f - whRatio * orthographicSize;
+        CameraMax.x = Mathf.Max(0f, bgWidth / 2f - whRatio * orthographicSize);
         CameraMax.y = bgHeight / 2f - orthographicSize;
 
         CameraMin.x = -CameraMax.x;
@@ -672,6 +675,10 @@ public class SceneBgComponent : MonoBehaviour
         this.bgHeight = bgHeight;
         this.minCameraSize = minCameraSize;
         this.maxCameraSize = maxCameraSize;
+        // Screen is read here, as the engine allows no Screen reads in field initialisers.
+        whRatio               = (float)Screen.width / (float)Screen.height * 1f;
+        viewPortScaleX        = (float)Screen.width / 1280f;
+        viewPortScaleY        = (float)Screen.height / 720f;
 
         InitCamera();
 

@@ -92,6 +92,7 @@ public class SoundManager
     private static float musicPitch = 1;
 
     private static Action musicLoadedCallback;
+    private static int musicLoadedId;
 
     public static float SoundVolume
     {
@@ -259,9 +260,12 @@ public class SoundManager
     /// </summary>
     public static void StopMusic()
     {
-        // The flag is cleared only if something was sounding; Stop is called either way.
-        if (defaultMusicSource.isPlaying)
-            isMusicPlaying = false;
+        // Cancels a running fade and the pending repeat; a clip still loading sees the cleared
+        // flag and does not start.
+        TimerHeap.DelTimer(volumeDownTimer);
+        TimerHeap.DelTimer(volumeUpTimer);
+        TimerHeap.DelTimer(nextPlayMusicTimer);
+        isMusicPlaying = false;
         defaultMusicSource.Stop();
     }
 
@@ -269,6 +273,7 @@ public class SoundManager
     {
         // Only one callback is held; a second preload before the first finishes replaces it.
         musicLoadedCallback = loadedCallback;
+        musicLoadedId = soundId;
         LoadAudioClip(soundId, defaultMusicSource, MusicVolume);
     }
     
@@ -428,10 +433,10 @@ public class SoundManager
             return;
         }
         TSound sound = TSound.GetData(soundId);
-        // Cached clips play straight away and still fire the pending preload callback.
+        // Cached clips play straight away and still fire the pending preload callback of this id.
         if (audioClipBuffer.ContainsKey(soundId))
         {
-            if (musicLoadedCallback != null)
+            if (musicLoadedCallback != null && soundId == musicLoadedId)
             {
                 musicLoadedCallback();
                 musicLoadedCallback = null;
@@ -445,7 +450,7 @@ public class SoundManager
         {
             AssetManager.Instance.LoadAsset<AudioClip>(sound.path + ".unity3d", delegate(AudioClip obj)
             {
-                if (musicLoadedCallback != null)
+                if (musicLoadedCallback != null && soundId == musicLoadedId)
                 {
                     musicLoadedCallback();
                     musicLoadedCallback = null;
@@ -467,7 +472,7 @@ public class SoundManager
             if (soundObj is AudioClip && !audioClipBuffer.ContainsKey(soundId))
                 audioClipBuffer.Add(soundId, soundObj as AudioClip);
             //加载完如果有回掉，调用回掉
-            if (musicLoadedCallback != null)
+            if (musicLoadedCallback != null && soundId == musicLoadedId)
             {
                 musicLoadedCallback();
                 musicLoadedCallback = null;
@@ -479,6 +484,8 @@ public class SoundManager
     private static void PlayMusicByObject(UnityEngine.Object clipObject, AudioSource audioSource, float volume)
     {
         uint maxLength = 0;
+        if (!isMusicPlaying)
+            return;
         if (clipObject is AudioClip)
         {
             // Starts silent; VolumeUp raises it to MusicVolume.
@@ -559,9 +566,9 @@ public class SoundManager
 
     private static void PlaySoundComplete(AudioSource source)
     {
-        // Only the shared sources are kept out of the pool, so a source passed to
-        // PlaySoundWithAudioSource joins it too.
-        if (source == defaultSoundSource || source == defaultMusicSource)
+        // Only the 3D sources made by PlaySound3D join the pool; the shared sources and a source
+        // passed to PlaySoundWithAudioSource stay with their owners.
+        if (source == defaultSoundSource || source == defaultMusicSource || source.gameObject.name != "Source3D")
             return;
         sourcePool.Enqueue(source);
     }

@@ -8,9 +8,9 @@ public class Vector2Ext
     public static float Angle(Vector2 from, Vector2 to)
     {
         float angle = Vector2.Angle(from, to);
-        // The sign comes from to.y alone, whatever from is. When to.y is 0 the angle stays
-        // positive.
-        if (to.y < 0)
+        // Negative when to turns clockwise from from (2D cross product below zero). When the two
+        // are parallel the angle stays positive.
+        if (from.x * to.y - from.y * to.x < 0)
 			angle = -angle;
         
 		return angle;
@@ -23,7 +23,7 @@ public class Vector2Ext
     {
         // The z component of to is ignored.
         float angle = Vector2.Angle(from, new Vector2(to.x, to.y));
-        if (to.y < 0)
+        if (from.x * to.y - from.y * to.x < 0)
             angle = -angle;
 
         return angle;

@@ -173,6 +173,30 @@ namespace Game.Tests
             AssertInsideMap(cam);
         }
 
+        [Theory]
+        [InlineData("InputComponent")]
+        [InlineData("SceneBgComponent")]
+        public void Zoomed_out_on_a_screen_wider_than_the_map_the_view_stays_centred(string component)
+        {
+            Application.SetSetting("screen_width", "1600");
+            try
+            {
+                Camera cam = MainCamera(component);
+                Touch(TouchPhase.Began, 100, 1100);
+                Touch(TouchPhase.Moved, 590, 610);
+                Assert.Equal(8.6f, cam.orthographicSize, 4);
+                for (int i = 0; i < 3; i++)
+                {
+                    TestEnv.Frames(1);
+                    Assert.Equal(0, cam.transform.position.x, 4);
+                }
+            }
+            finally
+            {
+                Application.SetSetting("screen_width", "1280");
+            }
+        }
+
         [Fact]
         public void InputComponent_panel_fields_set_the_speeds_and_a_bad_entry_keeps_them()
         {

@@ -17,6 +17,9 @@ namespace Game.Tests
             Assert.True(MathUtils.IsIntersect(new Vector3(0, 0), new Vector3(2, 2), new Vector3(0, 2), new Vector3(2, 0)));
             Assert.False(MathUtils.IsIntersect(new Vector3(0, 0), new Vector3(2, 0), new Vector3(0, 1), new Vector3(2, 1)));
             Assert.True(MathUtils.IsIntersect(new Vector3(0, 0), new Vector3(2, 0), new Vector3(1, 0), new Vector3(1, 3)));
+            // Collinear on one vertical line: apart they do not meet, overlapping they do.
+            Assert.False(MathUtils.IsIntersect(new Vector3(0, 0), new Vector3(0, 1), new Vector3(0, 2), new Vector3(0, 3)));
+            Assert.True(MathUtils.IsIntersect(new Vector3(0, 0), new Vector3(0, 2), new Vector3(0, 1), new Vector3(0, 3)));
 
             Assert.True(MathUtils.CheckInRect(new Vector3(2, 0), 0, 0, 2, 1));
             Assert.False(MathUtils.CheckInRect(new Vector3(2.1f, 0), 0, 0, 2, 1));

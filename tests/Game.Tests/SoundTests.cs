@@ -101,6 +101,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void StopMusic_during_a_track_change_fade_or_a_first_load_keeps_the_music_stopped()
+        {
+            Scene();
+            AudioSource music = Source("music_source");
+            SoundManager.PlayMusic(100001);
+            Assert.True(Run(() => music.isPlaying && music.volume >= 0.8f));
+            SoundManager.PlayMusic(100002);
+            Run(() => false, 2);
+            SoundManager.StopMusic();
+            Assert.False(Run(() => music.isPlaying));
+
+            // No track played yet, so the clip loads straight away; stopped before it is loaded.
+            Scene();
+            typeof(SoundManager).GetField("curMusic", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1);
+            music = Source("music_source");
+            SoundManager.PlayMusic(100001);
+            SoundManager.StopMusic();
+            Assert.False(Run(() => music.isPlaying));
+        }
+
+        [Fact]
         public void PlaySound_plays_a_table_id_and_logs_a_missing_one()
         {
             Scene();
@@ -130,6 +151,22 @@ namespace Game.Tests
             Assert.True(Run(() => source.isPlaying));
             Assert.DoesNotContain(source, SoundManager.sourcePool);
             Assert.True(Run(() => SoundManager.sourcePool.Contains(source), 20));
+        }
+
+        [Fact]
+        public void PlaySoundWithAudioSource_keeps_the_callers_source_out_of_the_3D_pool()
+        {
+            Scene();
+            SoundManager.sourcePool.Clear();
+            GameObject gun = new GameObject("Gun");
+            gun.transform.position = new Vector3(5, 5, 0);
+            AudioSource own = gun.AddComponent<AudioSource>();
+            SoundManager.PlaySoundWithAudioSource(240001, own);
+            Assert.True(Run(() => own.isPlaying));
+            Assert.False(Run(() => SoundManager.sourcePool.Count > 0, 20));
+
+            SoundManager.PlaySound3D(240001, new Vector3(1, 2, 0));
+            Assert.Equal(new Vector3(5, 5, 0), gun.transform.position);
         }
 
         [Fact]
