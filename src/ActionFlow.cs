@@ -46,8 +46,7 @@ public class ActionFlow
         // Unsubscribed before the action runs, so each step fires at most once.
         EventDispatcher.RemoveEventListener(events[index], EventHandle);
 
-        Action fun = actions[index];
-        fun();
+        actions[index]();
 
         NextAction();
     }

@@ -40,7 +40,7 @@ public class UIUtils
     {
         // The clone is returned even when parent is null; it then keeps the prefab's own transform
         // at the scene root.
-        GameObject go = (GameObject)GameObject.Instantiate(prefab);
+        GameObject go = GameObject.Instantiate(prefab);
         if (go != null && parent != null)
         {
             Transform t = go.transform;

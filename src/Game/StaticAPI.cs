@@ -23,8 +23,7 @@ namespace Game
         /// <returns></returns>
         public static List<uint> GetUintList()
         {
-            List<uint> entity = new List<uint>();
-            return entity;
+            return new List<uint>();
         }
 
         /// <summary>
@@ -33,8 +32,7 @@ namespace Game
         /// <returns></returns>
         public static List<ulong> GetULongList()
         {
-            List<ulong> entity = new List<ulong>();
-            return entity;
+            return new List<ulong>();
         }
 
         //idList 30个数 返回数值
@@ -55,7 +53,7 @@ namespace Game
         }
 
         //69数字 返回idlist
-        public static List<uint> GetIdListByNumber(int para1)
+        public static List<uint> GetIdListByNumber(int number)
         {
             List<uint> idList = new List<uint>();
 
@@ -65,7 +63,7 @@ namespace Game
                 // At i = 32 the mask is negative, but the equality test still detects bit 31.
                 // Example: 5 gives [1, 3].
                 int id = 1 << (i - 1);//id为2的 i-1次方
-                if ((para1 & id) == id)//按位与
+                if ((number & id) == id)//按位与
                 {
                     idList.Add((uint)i);
                 }

@@ -27,23 +27,23 @@ namespace LuaInterface
             object obj = null;
             // Stack slot 1 is never an argument here. An instance method reads its target from
             // slot 2, so its arguments start one slot later.
-            int status = 1;
+            int offset = 1;
 
             if (!method.IsStatic)
             {
-                status++;
+                offset++;
                 obj = ToLua.CheckObject(L, 2, kclass);
             }
 
             // A static method with two parameters expects 3 values on the stack.
-            ToLua.CheckArgsCount(L, list.Count + status);
+            ToLua.CheckArgsCount(L, list.Count + offset);
 
             if (list.Count > 0)
             {
                 param = new object[list.Count];
-                // Arguments start at index status. For a static method that is 2, and for an
+                // Arguments start at index offset. For a static method that is 2, and for an
                 // instance method it is 3.
-                status++;
+                offset++;
 
                 for (int i = 0; i < list.Count; i++)
                 {
@@ -51,7 +51,7 @@ namespace LuaInterface
                     // A by-ref parameter is read as its element type. After Invoke, param[i] holds
                     // the value the method wrote.
                     Type type = isByRef ? list[i].GetElementType() : list[i];
-                    object temp = ToLua.CheckVarObject(L, i + status, type);
+                    object temp = ToLua.CheckVarObject(L, i + offset, type);
                     param[i] = TypeChecker.ChangeType(temp, type);
                 }
             }
