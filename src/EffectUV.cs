@@ -9,15 +9,12 @@ public class EffectUV : EffectTool
     public float scrollSpeedX;
     public float scrollSpeedY;
 
-    /// <summary>
-    /// Despite their names, these hold the accumulated texture offset, not speeds.
-    /// </summary>
-    private float _scrollSpeedX;
-    private float _scrollSpeedY;
+    private float _offsetX;
+    private float _offsetY;
 
     public override void restart()
     {
-        _scrollSpeedX = _scrollSpeedY = 0;
+        _offsetX = _offsetY = 0;
     }
 
     /// <summary>
@@ -46,10 +43,10 @@ public class EffectUV : EffectTool
     {
         // Puts the shared material's offset back to zero so it is not left shifted after this
         // component is disabled.
-        _scrollSpeedX = _scrollSpeedY = 0;
+        _offsetX = _offsetY = 0;
 
         if (null != _mainMaterial)
-            _mainMaterial.mainTextureOffset = new Vector2(_scrollSpeedX, _scrollSpeedY);
+            _mainMaterial.mainTextureOffset = new Vector2(_offsetX, _offsetY);
     }
 
     /// <summary>
@@ -63,15 +60,15 @@ public class EffectUV : EffectTool
         if (null != _mainMaterial)
         {
             float dt = Time.deltaTime;
-            _scrollSpeedX += dt * scrollSpeedX;
-            _scrollSpeedY += dt * scrollSpeedY;
+            _offsetX += dt * scrollSpeedX;
+            _offsetY += dt * scrollSpeedY;
 
             // Pulls the offset back by 10 once it passes ±10, which keeps the value small: 10.3
             // becomes 0.3 and -10.2 becomes -0.2.
-            _scrollSpeedX = Mathf.Abs(_scrollSpeedX) > 10f ? (_scrollSpeedX - 10f * Mathf.Sign(_scrollSpeedX)) : _scrollSpeedX;
-            _scrollSpeedY = Mathf.Abs(_scrollSpeedY) > 10f ? (_scrollSpeedY - 10f * Mathf.Sign(_scrollSpeedY)) : _scrollSpeedY;
+            _offsetX = Mathf.Abs(_offsetX) > 10f ? (_offsetX - 10f * Mathf.Sign(_offsetX)) : _offsetX;
+            _offsetY = Mathf.Abs(_offsetY) > 10f ? (_offsetY - 10f * Mathf.Sign(_offsetY)) : _offsetY;
 
-            _mainMaterial.mainTextureOffset = new Vector2(_scrollSpeedX, _scrollSpeedY);
+            _mainMaterial.mainTextureOffset = new Vector2(_offsetX, _offsetY);
         }
     }
 }

@@ -125,7 +125,7 @@ public class InputComponent : MonoBehaviour
         this.bgHeight = bgHeight;
         this.minCameraSize = minCameraSize;
         this.maxCameraSize = maxCameraSize;
-        whRatio = (float)Screen.width / (float)Screen.height * 1.0f;
+        whRatio = (float)Screen.width / Screen.height;
         viewPortScaleX = Screen.width / 1280f;
         viewPortScaleY = Screen.height / 720f;
 

@@ -16,8 +16,7 @@ public class IsoUtils {
     public static Vector3 isoToScreen(Vector3 pos){
 		float screenposx = pos.x - pos.z;
 		float screenposy = pos.y * Y_CORRECT + ((pos.x + pos.z) * 0.5f);
-        Vector3 screenpos = new Vector3(screenposx, screenposy, 0);
-		return screenpos;
+		return new Vector3(screenposx, screenposy, 0);
 	}
 
 	//对应的是网络地图  Y轴方向为走的方向
@@ -27,8 +26,7 @@ public class IsoUtils {
 		float posx = point.y + point.x * 0.5f;
 		float posy = 0;
 		float posz = point.y - point.x * 0.5f;
-		Vector3 pos = new Vector3(posx, posy, posz);
-		return pos;
+		return new Vector3(posx, posy, posz);
 	}
 
     //输出版

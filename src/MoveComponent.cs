@@ -70,7 +70,7 @@ public class MoveComponent : MonoBehaviour
 		int count = 9;
 		List<Vector3> list = new List<Vector3>();
 		for (int i = 0; i < count; ++i) {
-			Vector3 node = new Vector3((float)i, 0f, 0f);
+			Vector3 node = new Vector3(i, 0f, 0f);
 			list.Add(node);
 		}
 

@@ -676,9 +676,9 @@ public class SceneBgComponent : MonoBehaviour
         this.minCameraSize = minCameraSize;
         this.maxCameraSize = maxCameraSize;
         // Screen is read here, as the engine allows no Screen reads in field initialisers.
-        whRatio               = (float)Screen.width / (float)Screen.height * 1f;
-        viewPortScaleX        = (float)Screen.width / 1280f;
-        viewPortScaleY        = (float)Screen.height / 720f;
+        whRatio               = (float)Screen.width / Screen.height;
+        viewPortScaleX        = Screen.width / 1280f;
+        viewPortScaleY        = Screen.height / 720f;
 
         InitCamera();
 

@@ -19,7 +19,7 @@ public class TestTriangle : MonoBehaviour
 
     public void CreateBox()
     {
-        GameObject obj = (GameObject)Resources.Load<GameObject>("Prefabs/Botns");
+        GameObject obj = Resources.Load<GameObject>("Prefabs/Botns");
 
         Vector3 v3Temp = target - Vector3.zero;
         // The angle is taken once from the initial target, and every row uses it, even after
