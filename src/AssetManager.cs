@@ -42,8 +42,7 @@ public class AssetManager : MonoBehaviour
             if (instance == null)
             {
                 GameObject gameMgr = GameObject.Find("GameManager");
-                AssetManager am = gameMgr.AddComponent<AssetManager>();
-                instance = am;
+                instance = gameMgr.AddComponent<AssetManager>();
                 instance.maxLoadingNum = 1;
             }
             return instance;
@@ -567,7 +566,7 @@ public class AssetManager : MonoBehaviour
                 {
                     error = error.Substring(0, start+11);
                 }
-                OutLog.UploadErrorCode("1210", error);
+                OutLog.UploadErrorCode(CodeConst.C1210_DownloadImg_Failed, error);
                 isLoadingHead = false;
                 www.Dispose(); www = null;
             }

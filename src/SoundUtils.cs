@@ -16,10 +16,10 @@ public class SoundUtils : MonoBehaviour
         toggle.onValueChanged.AddListener(OnToggleValueChange);
     }
 
-    private void OnToggleValueChange(bool arg0)
+    private void OnToggleValueChange(bool isOn)
     {
         // The sound plays only when the toggle turns off.
-        if (!arg0)
+        if (!isOn)
         {
             EventDispatcher.TriggerEvent<ButtonClickSoundType>("Click_Button", soundType);
         }

@@ -79,7 +79,7 @@ namespace Com.Data
         public static T GetData(int id)
         {
             if (data.ContainsKey(id))
-                return (T)data[id];
+                return data[id];
             return null;
         }
 
