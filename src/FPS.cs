@@ -106,7 +106,7 @@ public class FPS : MonoBehaviour
     
     private bool isShowDebugInfo = false;//调试信息
 
-    private float[] delayList;
+    private float[] fpsSamples;
     private uint ping;
     private int lastTouchCount;
 
@@ -252,36 +252,36 @@ public class FPS : MonoBehaviour
         {
             return fpsnum;
         }
-        float max = 10000;
-        float min = 0;
+        float lowest = 10000;
+        float highest = 0;
         //用临时变量记录最大值和最小值 ，还有下标；
-        delayList = fpsQueue.ToArray();
+        fpsSamples = fpsQueue.ToArray();
         // This pass finds the index of one lowest and one highest sample so the sum below can skip
         // them. If all samples are equal, both indexes can land on 0 and only one sample is
         // dropped.
-        int minIndex = 0, maxIndex = delayList.Length - 1;
-        for (int i = 0; i < delayList.Length; i++)
+        int minIndex = 0, maxIndex = fpsSamples.Length - 1;
+        for (int i = 0; i < fpsSamples.Length; i++)
         {
-            float value = delayList[i];
-            if (value < max)
+            float value = fpsSamples[i];
+            if (value < lowest)
             {
-                max = value;
+                lowest = value;
                 minIndex = i;
             }
-            if (value > min)
+            if (value > highest)
             {
-                min = value;
+                highest = value;
                 maxIndex = i;
             }
         }
         uint arraySize = 0;
         float total = 0;
         //累加数组中剩余的元素（排除掉最大，最小值两个元素）
-        for (int i = 0; i < delayList.Length; i++)
+        for (int i = 0; i < fpsSamples.Length; i++)
         {
-            if (delayList.Length < 5)
+            if (fpsSamples.Length < 5)
             {
-                total += delayList[i];
+                total += fpsSamples[i];
                 arraySize++;
             }
             else
@@ -290,7 +290,7 @@ public class FPS : MonoBehaviour
                 // / 4 = 59.5.
                 if (i != minIndex && i != maxIndex)
                 {
-                    total += delayList[i];
+                    total += fpsSamples[i];
                     arraySize++;
                 }
             }

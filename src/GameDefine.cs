@@ -86,7 +86,7 @@ public class GameDefine
 		string buildName = sr.ReadLine ().Split ('=')[1];
 		sr.ReadLine ();
 		sr.ReadLine ();
-		return buildName.ToString();
+		return buildName;
 	}
 
 	/// <summary>

@@ -90,16 +90,16 @@ public class Main : MonoBehaviour
 		// Values other than 0, 1 and 2 match no case, but SDKAutoUpdate below still runs for every
 		// mode.
 		switch (AppStart.RunMode) {
-			case 0:
+			case Com.SDK.SDKConst.SDK_DEVELOP:
 				OutLog.Important("game start 21:develop mode", false);
 				// Only develop mode turns on reportBug.
 				OutLog.reportBug = true;
 				break;
-			case 1:
+			case Com.SDK.SDKConst.SDK_4399:
 				OutLog.Important("game start 21:4399 mode", false);
 				Com.SDK.SDKManager.SDKActivityOpenLog();
 				break;
-			case 2:
+			case Com.SDK.SDKConst.SDK_FN:
 				Com.SDK.SDKManager.CheckFNSDKInit();
 				OutLog.Important("game start 21:fengniao mode", false);
 				break;
@@ -173,14 +173,14 @@ public class Main : MonoBehaviour
 	{
     }
 
-    private float bbb()
+    private float GetAlpha()
     {
         return cg.alpha;
     }
 
-    private void aaa(float pNewValue)
+    private void SetAlpha(float alpha)
     {
-        cg.alpha = pNewValue;
+        cg.alpha = alpha;
     }
     /*=================测试结束=================*/
 

@@ -39,7 +39,7 @@ public class QuitUtils : MonoBehaviour {
         else if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
         {
             // Run mode 2 uses the platform SDK's own exit dialog when the SDK supports one.
-            if (AppStart.RunMode == 2 && SDKConst.isSurportPlatformExitDialog)
+            if (AppStart.RunMode == SDKConst.SDK_FN && SDKConst.isSurportPlatformExitDialog)
             {
                 SDKManager.showPlatformExitDialog();
             }

@@ -71,14 +71,14 @@ namespace Com.SDK
 			if (SDKManager.isCommonLoadingFinish && !SDKManager.isLogining) {
 				SDKManager.SDKLogin ();
 				// Asks about each feature id. Answers come back through ReceiveFuncSupport.
-				SDKManager.isSurportFunc ("6");
-				SDKManager.isSurportFunc ("1");
-				SDKManager.isSurportFunc ("2");
-				SDKManager.isSurportFunc ("3");
-				SDKManager.isSurportFunc ("4");
-				SDKManager.isSurportFunc ("5");
-				SDKManager.isSurportFunc ("7");
-				SDKManager.isSurportFunc ("8");
+				SDKManager.isSurportFunc (SDKConst.FUNC_showPlatformExitDialog);
+				SDKManager.isSurportFunc (SDKConst.FUNC_hideFloatBar);
+				SDKManager.isSurportFunc (SDKConst.FUNC_logout);
+				SDKManager.isSurportFunc (SDKConst.FUNC_showBBS);
+				SDKManager.isSurportFunc (SDKConst.FUNC_showFloatBar);
+				SDKManager.isSurportFunc (SDKConst.FUNC_showGameCenter);
+				SDKManager.isSurportFunc (SDKConst.FUNC_showUserCenter);
+				SDKManager.isSurportFunc (SDKConst.FUNC_switchUser);
 			}
 			// Runs whether or not login was started above.
 			AutoUpdateEnd ();
@@ -224,9 +224,9 @@ namespace Com.SDK
 			// Format is "id=flag", e.g. "3=1" sets isSurportShowBBS to true. Any flag other than
 			// "1" means false, and ids outside 1 to 8 are ignored.
 			string[] strArray = text.Split (SDK.EQUAL_TAG);
-			int functionName = int.Parse (strArray [0]);
+			int funcId = int.Parse (strArray [0]);
 			bool value = strArray [1] == "1";
-			switch (functionName) {
+			switch (funcId) {
 			case 1:
 				SDKConst.isSurportHideFloatBar = value;
 				break;
