@@ -14,7 +14,7 @@ public class ServerListView : BaseView<ServerListView>
     private bool isLoadOver = false;
 
     public MyButton startButton;
-    private ServersInfo _ssi;
+    private ServersInfo _serversInfo;
 
     public override string prefabName
     {
@@ -54,9 +54,9 @@ public class ServerListView : BaseView<ServerListView>
     {
         // The dropdown gets one extra "custom" entry whose index equals server_list.Length, so
         // picking it fails this check and leaves the typed address as it is.
-        if (idx < _ssi.server_list.Length)
+        if (idx < _serversInfo.server_list.Length)
         {
-            inputText.text = _ssi.server_list[idx].ip + ":" + _ssi.server_list[idx].port;
+            inputText.text = _serversInfo.server_list[idx].ip + ":" + _serversInfo.server_list[idx].port;
         }
     }
     private void StartContent(GameObject go)
@@ -80,12 +80,12 @@ public class ServerListView : BaseView<ServerListView>
     {
         // Always uses entry 0. A port that Int32.Parse rejects is caught and logged rather than
         // thrown.
-        if (0 < _ssi.server_list.Length)
+        if (0 < _serversInfo.server_list.Length)
         {
             try
             {
-				Singleton<LoginModel>.Instance.serverIp = _ssi.server_list[0].ip;
-				Singleton<LoginModel>.Instance.serverPort = System.Int32.Parse(_ssi.server_list[0].port);
+				Singleton<LoginModel>.Instance.serverIp = _serversInfo.server_list[0].ip;
+				Singleton<LoginModel>.Instance.serverPort = System.Int32.Parse(_serversInfo.server_list[0].port);
 				World.socket.StartConnect(
 					Singleton<LoginModel>.Instance.serverIp, Singleton<LoginModel>.Instance.serverPort);
             }
@@ -108,22 +108,22 @@ public class ServerListView : BaseView<ServerListView>
         // custom entry is offered and a typed address still connects.
         try
         {
-            _ssi = JsonUtility.FromJson<ServersInfo>(w.text);
+            _serversInfo = JsonUtility.FromJson<ServersInfo>(w.text);
         }
         catch (System.Exception)
         {
-            _ssi = null;
+            _serversInfo = null;
         }
-        if (_ssi == null || _ssi.server_list == null)
+        if (_serversInfo == null || _serversInfo.server_list == null)
         {
             OutLog.Error(this, "请检查服务器配置 " + w.error);
-            _ssi = new ServersInfo();
-            _ssi.server_list = new Server[0];
+            _serversInfo = new ServersInfo();
+            _serversInfo.server_list = new Server[0];
         }
-        int count = _ssi.server_list.Length;
+        int count = _serversInfo.server_list.Length;
         for (int i = 0; i < count; i++)
         {
-            Dropdown.OptionData dod = new Dropdown.OptionData(_ssi.server_list[i].server_name);
+            Dropdown.OptionData dod = new Dropdown.OptionData(_serversInfo.server_list[i].server_name);
             serverList.options.Add(dod);
         }
         // Appended after all servers, so its index is the server count. With an empty list, index
@@ -144,9 +144,9 @@ public class ServerListView : BaseView<ServerListView>
         }
         else
         {
-            if (0 < _ssi.server_list.Length)
+            if (0 < _serversInfo.server_list.Length)
             {
-                inputText.text = _ssi.server_list[0].ip + ":" + _ssi.server_list[0].port;
+                inputText.text = _serversInfo.server_list[0].ip + ":" + _serversInfo.server_list[0].port;
                 serverList.interactable = true;
             }
             else
@@ -155,7 +155,7 @@ public class ServerListView : BaseView<ServerListView>
             }
             serverList.RefreshShownValue();
         }
-        // Set last so HanderAfterOpenView only auto-connects once _ssi and the dropdown are
+        // Set last so HanderAfterOpenView only auto-connects once _serversInfo and the dropdown are
         // filled.
         isLoadOver = true;
     }

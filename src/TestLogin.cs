@@ -182,8 +182,7 @@ public class TestLogin : MonoBehaviour
             // Ids go on across presses; CheckSocket adds the id to the start account.
             clientListDic[mainNetSocket.id] = mainNetSocket;
 
-            int port2 = Convert.ToInt32(port);
-            mainNetSocket.StartConnect(ip, port2, string.Empty, 0);
+            mainNetSocket.StartConnect(ip, Convert.ToInt32(port), string.Empty, 0);
         }
 
         UpdateCustomer("开始连接..." + clientList.Count);

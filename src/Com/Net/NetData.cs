@@ -59,12 +59,10 @@ namespace Com.Net
         /// </summary>
         public static byte[] Encode(MemoryStream msdata, short cmdId)
         {
-            byte[] head = new byte[2], cmd = new byte[2];
-
             byte[] data = msdata.ToArray();
 
-            head = NetUtils.Number2Bytes(2 + data.Length, 2);
-            cmd = NetUtils.Number2Bytes(cmdId, 2);
+            byte[] head = NetUtils.Number2Bytes(2 + data.Length, 2);
+            byte[] cmd = NetUtils.Number2Bytes(cmdId, 2);
 
             byte[] buffer = new byte[head.Length + cmd.Length + data.Length];
             head.CopyTo(buffer, 0);

@@ -554,8 +554,7 @@ namespace Com.Net
                             {
                                 break;
                             }
-                            // NetData points into the shared buffer at the packet start instead of
-                            // taking its own copy.
+                            // NetData copies the packet's body out of the shared buffer.
                             this.netDatas.Enqueue(new NetData(byteArray.Bytes, currentStartIndex, waitReceByte));
                             waitReceByte = 0;
                             msgReceCount++;
@@ -717,7 +716,7 @@ namespace Com.Net
             lock (this.netDatas)
             {
                 this.netDatas.Clear();
-                // A new buffer, because packets still held could point into the old one.
+                // A new, empty buffer for the next connection.
                 this.byteArray = new ByteArray();
             }
             tryConnectNum = 0;
@@ -1026,12 +1025,12 @@ namespace Com.Net
                 }
             }
             uint count = 0;
-            uint pingValue = 0;
+            uint delaySum = 0;
             for (int i = 0; i < queueArray.Length; i++)
             {
                 if (queueArray.Length < 5)
                 {
-                    pingValue += queueArray[i];
+                    delaySum += queueArray[i];
                     count++;
                     continue;
                 }
@@ -1039,15 +1038,14 @@ namespace Com.Net
                 {
                     continue;
                 }
-                pingValue += queueArray[i];
+                delaySum += queueArray[i];
                 count++;
             }
             if (count <= 0)
             {
                 return 0;
             }
-            var avgPing = pingValue / count;
-            return avgPing;
+            return delaySum / count;
         }
 
         /// <summary>

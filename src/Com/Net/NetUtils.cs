@@ -16,7 +16,7 @@ namespace Com.Net
         /// Shared static scratch fields, so these helpers must not run on two threads at once.
         /// </summary>
         private static byte[] nowData;
-        private static byte[] receiveFramNum;
+        private static byte[] cmdBytes;
         private static byte[] array;
 
         /// <summary>
@@ -33,9 +33,9 @@ namespace Com.Net
 		/// <returns>The cmd.</returns>
 		public static int GetCmd(byte[] bodyBuffer)
 		{
-			receiveFramNum = new byte[2];
-			System.Array.Copy(bodyBuffer, 0, receiveFramNum, 0, receiveFramNum.Length);
-			return NetUtils.Byte2Int(receiveFramNum);
+			cmdBytes = new byte[2];
+			System.Array.Copy(bodyBuffer, 0, cmdBytes, 0, cmdBytes.Length);
+			return NetUtils.Byte2Int(cmdBytes);
 		}
 
         /// <summary>
